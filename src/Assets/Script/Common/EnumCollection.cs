@@ -1,0 +1,9 @@
+namespace Assets.Script.Common
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    class EnumCollection
+    {
+    }
+}

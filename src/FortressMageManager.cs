@@ -1,0 +1,22 @@
+using UnityEngine;
+using Assets.Script.Block.Base;
+using Assets.Script.Buff;
+using Assets.Script.Common;
+using Assets.Script.Data.Model;
+using Assets.Script.Effect.MainEffect;
+
+/// <summary>
+/// Enemy with no behaviour of its own; everything it does comes from EnemyBaseBlock.
+/// </summary>
+public class FortressMageManager : EnemyBaseBlock {
+
+    // Use this for initialization
+    void Start () {
+		
+	}
+
+    // Update is called once per frame
+    void Update () {
+
+    }
+}

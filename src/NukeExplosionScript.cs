@@ -1,0 +1,23 @@
+using Assets.Script.Effect.WoundEffect;
+using UnityEngine;
+
+/// <summary>
+/// Moves onto the target when the effect fires.
+/// </summary>
+public class NukeExplosionScript : BaseWoundEffect
+{
+    public override void Effect()
+    {
+        transform.position = Target.transform.position;
+    }
+
+    // Use this for initialization
+    private void Start()
+    {
+    }
+
+    // Update is called once per frame
+    private void Update()
+    {
+    }
+}

@@ -1199,7 +1199,7 @@ public class BattleBlockManager : MonoBehaviour
             else
             {
 
-                if (LinkedBlock[i].CheckActiveResult() == BlockActiveResultType.Normal ||
+                if (LinkedBlock[i].CheckActiveResult() == BlockActiveResultType.Success ||
                     LinkedBlock[i].CheckActiveResult() == BlockActiveResultType.FinishMove)
                 {
                     battleManager.ActiveBlock(LinkedBlock[i]);

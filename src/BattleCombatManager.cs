@@ -1,12 +1,10 @@
 using Assets.Script.Block.Base;
-using Assets.Script.Block.GBlock;
 using Assets.Script.Buff;
 using Assets.Script.Common;
 using Assets.Script.Data.Model;
 using Assets.Script.Effect.MainEffect;
 using Assets.Script.Effect.SubEffect;
 using Assets.Script.Main;
-using Assets.Script.Sound;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -92,12 +90,12 @@ public class BattleCombatManager : MonoBehaviour
         showTestResult = activeTestResult.Copy();
     }
     /// <summary>
-    /// Undoes one linked tile; when the link has shrunk back to the standby tile, the whole total
+    /// Undoes one linked tile; when the link has shrunk back to the player tile, the whole total
     /// is cleared instead of being subtracted.
     /// </summary>
     public void ActiveDescTest(ref BlockActiveModel activeTestResult, ref BlockActiveModel showTestResult, BlockActiveModel blockactiveResult, BlockType lastComfirmType)
     {
-        if (lastComfirmType == BlockType.Standby)
+        if (lastComfirmType == BlockType.Player)
         {
             activeTestResult.Clear();
         }
@@ -155,7 +153,7 @@ public class BattleCombatManager : MonoBehaviour
         //增加buff
         foreach (var buff in Result.Buffs)
         {
-            if (buff.BuffTarget != BuffModel.Target.Player) continue;
+            if (buff.BuffTarget != BuffModel.Target.Self) continue;
             var tmp = Instantiate(buff.Buff).GetComponent<Assets.Script.Buff.BuffBase>();
             tmp.Init(buff.Tag, battleManager.Blocks, battleManager.Player, buff.Round);
             GameManager.Instance.PlayerInfo.AddBuff(tmp, battleManager);
@@ -518,7 +516,7 @@ public class BattleCombatManager : MonoBehaviour
     }
 
     /// <summary>
-    /// FireNova puts buff b-1 on every non-enemy, non-event, non-standby tile within Manhattan
+    /// FireNova puts buff b-1 on every non-enemy, non-event, non-player tile within Manhattan
     /// distance 2 of the target, using tag 2 and 99 rounds.
     /// </summary>
     public void RunPrefixAfterEffect(BlockActiveModel attack)
@@ -535,7 +533,7 @@ public class BattleCombatManager : MonoBehaviour
                     if (Mathf.Abs(block.BattlePos.x - attack.Target.BattlePos.x) + Mathf.Abs(block.BattlePos.y - attack.Target.BattlePos.y) <= 2 &&
                         block.MainType != BlockType.Enemy &&
                         block.MainType != BlockType.Event &&
-                        block.MainType != BlockType.Standby)
+                        block.MainType != BlockType.Player)
                     {
                         var newBuff = Instantiate(buff);
                         newBuff.Init(2, battleManager.Blocks, block, 99);

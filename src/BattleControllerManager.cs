@@ -3,7 +3,7 @@ using Assets.Scripts.Common;
 using UnityEngine;
 
 /// <summary>
-/// Turns touch into link events: touching a standby tile starts a link, dragging extends it,
+/// Turns touch into link events: touching the player tile starts a link, dragging extends it,
 /// release ends it, and holding on any other tile for over a second reports a stay.
 /// </summary>
 public class BattleControllerManager : MonoBehaviour
@@ -89,11 +89,11 @@ public class BattleControllerManager : MonoBehaviour
             {
                 var ctrl = hit2d.collider.GetComponent<BattleControllerScript>();
                 BaseBlock blo = ctrl.Parent;
-                // From Standby, only a standby tile starts a link. On other tiles the hold timer
+                // From Standby, only the player tile starts a link. On other tiles the hold timer
                 // runs and resets whenever the touched collider changes.
                 if (CurrentOperate == OperateStatus.Standby)
                 {
-                    if (blo.MainType == BlockType.Standby)
+                    if (blo.MainType == BlockType.Player)
                     {
                         CurrentOperate = OperateStatus.Linking;
                         if (OnLinkStart != null)

@@ -136,10 +136,10 @@ public class BattleEventManager : MonoBehaviour
     /// Returns three slots filled with blocks of this quality that the player does not own, in
     /// random order. If fewer than three unowned blocks remain, the trailing slots stay null.
     /// </summary>
-    private Assets.Script.Common.Block.Base.BaseBlock[] SetBlocksSelection(BlockQuality quality)
+    private BaseBlock[] SetBlocksSelection(BlockQuality quality)
     {
 
-        Assets.Script.Common.Block.Base.BaseBlock[] blocks = new Assets.Script.Common.Block.Base.BaseBlock[3];
+        BaseBlock[] blocks = new BaseBlock[3];
         string[] blockIds = new string[3];
         int index = 0;
         List<string> names = null;
@@ -179,7 +179,7 @@ public class BattleEventManager : MonoBehaviour
                 if (!ownedNames.Contains(name))
                 {
                     var block = BlockHelper.GetBlockPrefabByID(name, GameManager.Instance.PlayerInfo.Playerclass) as GameObject;
-                    blocks[index] = block.GetComponent<Assets.Script.Common.Block.Base.BaseBlock>();
+                    blocks[index] = block.GetComponent<BaseBlock>();
                     blockIds[index] = names[i];
                     index++;
                     // Stops once three blocks are chosen, so the rest of the shuffled pool is

@@ -1053,16 +1053,6 @@ public class BattleManager : MonoBehaviour
     {
         switch (playerClass)
         {
-            case PlayerClass.Druid:
-                break;
-            case PlayerClass.Hunter:
-                break;
-            case PlayerClass.Mage:
-                break;
-            case PlayerClass.Paladin:
-                break;
-            case PlayerClass.Warrior:
-                break;
             case PlayerClass.Dwarf:
                 foreach (PlayerOwnedBlock block in normalList)
                 {
@@ -1085,10 +1075,6 @@ public class BattleManager : MonoBehaviour
                         GameManager.Instance.Collection.DwarfBlockList.Add(block.BlockID);
                     }
                 }
-                break;
-            case PlayerClass.Item:
-                break;
-            case PlayerClass.None:
                 break;
             default:
                 break;

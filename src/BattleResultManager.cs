@@ -1,6 +1,5 @@
 using Assets.Script.Common;
 using Assets.Script.Main;
-using Assets.Script.Main.Commands;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -223,7 +222,7 @@ public class BattleResultManager : MonoBehaviour
             // The ad button appears only on the total row, and only when the total is at least 50.
             if (item.IsTotal && item.ItemCoin >= 50)
             {
-                if(GameManager.Instance.ADtype == ADType.Unity)
+                if(GameManager.Instance.ADtype == ADType.UnityAds)
                 {
                     // As with winshow, the prefab field is overwritten by its instance, so the
                     // handlers below refer to the button that is on screen.

@@ -50,7 +50,7 @@ public class BattleSpeechManager : MonoBehaviour
         // holds the one-bubble slot until it finishes.
         switch (GameManager.Instance.PlayerInfo.Playerclass)
         {
-            case PlayerClassType.Dwarf:
+            case PlayerClass.Dwarf:
                 content = Local.GetDwarfSpeechText(mytext);
                 break;
             default:

@@ -4,7 +4,6 @@ using System.Linq;
 using Assets.Script.Block.Base;
 using Assets.Script.Buff;
 using Assets.Script.Common;
-using Assets.Script.Config;
 using Assets.Script.Data.Model;
 using Assets.Script.Main;
 using Assets.Script.PlayerLevelEffect;

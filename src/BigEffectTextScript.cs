@@ -71,10 +71,8 @@ public class BigEffectTextScript : MonoBehaviour
     {
         switch (forcetype)
         {
-            case ForceType.Enemy:
+            case ForceType.CurseForce:
                 return Color.red;
-            case ForceType.Self:
-                return Color.white;
             default:return Color.white;
         }
     }

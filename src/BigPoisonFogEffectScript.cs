@@ -91,7 +91,7 @@ public class BigPoisonFogEffectScript : BaseEffect {
     /// </summary>
     void setPoison() {
 
-        if (Target.MainType == BlockMainType.BMT_Player) {
+        if (Target.MainType == BlockType.Player) {
 
             BuffBase beePoisonBuff = Instantiate(beePoisonPrefab);
 

@@ -79,7 +79,7 @@ public class BlockBackgroundScript : MonoBehaviour
         }).setDelay(delay);
     }
 
-    public void Hide(float time, float delay)
+    public void Hide(float time = 0.25f, float delay = 0)
     {
         LeanTween.value(this.gameObject, 1f, 0f, time).setOnUpdate((float val) =>
         {

@@ -36,13 +36,13 @@ public class BrambleManager : EnemyBaseBlock
     }
 
     /// <summary>
-    /// Thorns: after normal damage, a hit from a BlessForce source sends 30 percent of the total
+    /// Thorns: after normal damage, a hit from the player sends 30 percent of the total
     /// damage back to the player, rounded down; 10 damage returns 3, and under 4 returns nothing.
     /// </summary>
     public override DirectWoundResult DirectWound(BaseBlock origin, bool AcceptEffect, WoundResultType resultType, int dmg, int shieldDmg = 0, int healthDmg = 0)
     {
         var result = base.DirectWound(origin, AcceptEffect, resultType, dmg,shieldDmg,healthDmg);
-        if(origin.MainType == ForceType.BlessForce)
+        if(origin.MainType == BlockType.Player)
         {
             GameManager.Instance.PlayerInfo.IndirectWound((int)(result.TotalDamage*0.3f));
         }

@@ -61,8 +61,8 @@ public class BuildingSetSceneManager : MonoBehaviour
         int maxlv = building.LevelList.Max(t => t.Level);
         title.font = Local.GetFont();
         title.text = building.GetName();
-        AnimationHelper.Hide(title);
-        AnimationHelper.Show(title, 0.3f, 0f, 1f);
+        UnityEngine.UI.AnimationHelper.Hide(title);
+        UnityEngine.UI.AnimationHelper.Show(title, 0.3f, 0f, 1f);
         // Levels 1 through the current level are drawn as built, each adding 200 to the container
         // height.
         for (int i = 1; i <= building.Level; i++)
@@ -254,7 +254,7 @@ public class BuildingSetSceneManager : MonoBehaviour
     }
     private void Back()
     {
-        AnimationHelper.Hide(title, 0.3f, 0f);
+        UnityEngine.UI.AnimationHelper.Hide(title, 0.3f, 0f);
         // Disabling the pending buy button stops a purchase while the screen is leaving.
         if (currentUpgradeBtn != null)
         {

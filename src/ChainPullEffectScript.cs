@@ -10,7 +10,6 @@ using Assets.Script.Common;
 
 using Assets.Script.Main;
 
-using Assets.Script.Effect.UI;
 
 using Assets.Script.Effect.MainEffect;
 

@@ -7,7 +7,6 @@ using Assets.Script.Common;
 using Assets.Script.Data;
 using Assets.Script.Effect.MainEffect;
 using Assets.Script.Buff;
-using Assets.Script.Stage;
 using Assets.Script.Effect;
 
 /// <summary>

@@ -32,7 +32,7 @@ public class ConnanAimEffectScript : MonoBehaviour
     }
     IEnumerator cast()
     {
-        aim.Show(initOpacity: 0, targetOpacity: 0.5f, time: 1);
+        aim.Show(time: 1, alpha: 0.5f);
         LeanTween.scale(aim.gameObject, new Vector3(0.5f * Range, 0.5f * Range), 1);
         yield return new WaitForSeconds(1);
         rotate();

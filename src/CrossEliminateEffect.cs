@@ -194,7 +194,7 @@ public class CrossEliminateEffect : BaseEffect
             {
                 // Each cleared block hides after a random 0 to 0.25 second delay, which staggers
                 // the explosion.
-                block.Hide(delayTime: delayTime, ignorHitTopEffect: true, time: 0.25f);
+                block.Hide(delay: delayTime, destory: true, animationtime: 0.25f);
             }
             if (delayTime > time)
             {
@@ -237,7 +237,7 @@ public class CrossEliminateEffect : BaseEffect
             wound.DestorySelf();
             if (BlockType.Player != block.MainType)
             {
-                block.Hide(delayTime: 0.05f, ignorHitTopEffect: true, time: 0.25f);
+                block.Hide(delay: 0.05f, destory: true, animationtime: 0.25f);
             }
             yield return new WaitForSeconds(0.05f);
         }
@@ -256,7 +256,7 @@ public class CrossEliminateEffect : BaseEffect
             wound.Init(Origin, block);
             wound.Effect();
             wound.DestorySelf();
-            block.Hide(delayTime: 0.05f, ignorHitTopEffect: true, time: 0.25f);
+            block.Hide(delay: 0.05f, destory: true, animationtime: 0.25f);
             yield return new WaitForSeconds(0.05f);
         }
     }
@@ -272,7 +272,7 @@ public class CrossEliminateEffect : BaseEffect
             wound.Init(Origin, block);
             wound.Effect();
             wound.DestorySelf();
-            block.Hide(delayTime: 0.05f, ignorHitTopEffect: true, time: 0.25f);
+            block.Hide(delay: 0.05f, destory: true, animationtime: 0.25f);
             yield return new WaitForSeconds(0.05f);
         }
     }
@@ -289,7 +289,7 @@ public class CrossEliminateEffect : BaseEffect
             wound.Init(Origin, block);
             wound.Effect();
             wound.DestorySelf();
-            block.Hide(delayTime: 0.05f, ignorHitTopEffect: true, time: 0.25f);
+            block.Hide(delay: 0.05f, destory: true, animationtime: 0.25f);
             yield return new WaitForSeconds(0.05f);
         }
     }

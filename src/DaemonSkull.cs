@@ -84,7 +84,7 @@ public class DaemonSkull : EnemyBaseBlock
     {
         if (attacktype == 0)
         {
-            if (Target.MainType == ForceType.PlayerForce)
+            if (Target.MainType == BlockType.Player)
             {
                 // If the player carries any positive buff, one soul attack replaces the normal
                 // hits and also runs the disspate sub-effect with Param 2.

@@ -6,9 +6,7 @@ using Assets.Script.Buff;
 using Assets.Script.Common;
 using Assets.Script.Data.Model;
 using Assets.Script.Effect.MainEffect;
-using Assets.Script.Map;
 using Assets.Script.Main;
-using Assets.Script.Main.Battle;
 using UnityEngine;
 
 /// <summary>

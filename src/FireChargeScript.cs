@@ -1,5 +1,4 @@
 using Assets.Script.Common;
-using DG.Tweening;
 using UnityEngine;
 
 public class FireChargeScript : MonoBehaviour

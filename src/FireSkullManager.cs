@@ -6,7 +6,6 @@ using Assets.Script.Buff;
 using Assets.Script.Common;
 using Assets.Script.Data.Model;
 using Assets.Script.Effect.MainEffect;
-using Assets.Script.Map;
 using UnityEngine;
 
 public class FireSkullManager : EnemyBaseBlock

@@ -10,6 +10,17 @@ using Assets.Script.Effect.MainEffect;
 /// </summary>
 public class FortressMageManager : EnemyBaseBlock {
 
+    // EnemyText has no FortressMage entry, so the name is given here and there is no description.
+    public override string GetName()
+    {
+        return "要塞法师";
+    }
+
+    public override string GetDesc()
+    {
+        return string.Empty;
+    }
+
     // Use this for initialization
     void Start () {
 		

@@ -2,7 +2,6 @@ using Assets.Script.Buff;
 using Assets.Script.Common;
 using Assets.Script.Data.Model;
 using Assets.Script.Main;
-using Assets.Script.Scene;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -72,7 +71,7 @@ public class FrostDragonManager : Assets.Script.Block.Base.EnemyBaseBlock
     /// <param name="origin">攻击来源，角色或者buff</param>
     /// <param name="dmg">伤害值</param>
     /// <returns>相关信息</returns>
-    public override DirectWoundResult DirectWound(Assets.Script.Block.Base.BaseBlock origin, bool AcceptEffect, WoundResultType resultType, int dmg, int shieldDmg = 0, int healthDmg = 0)
+    public override DirectWoundResult DirectWound(BaseBlock origin, bool AcceptEffect, WoundResultType resultType, int dmg, int shieldDmg = 0, int healthDmg = 0)
     {
         // Any hit, including a dodge, wakes the dragon before damage is worked out.
         this.ShowSleepEmoji(false);
@@ -191,7 +190,7 @@ public class FrostDragonManager : Assets.Script.Block.Base.EnemyBaseBlock
         // while any are left.
         if (attackType == 4)
         {
-            List<Assets.Script.Block.Base.BaseBlock> target = Blocks.FindAll(t => t is DragonStoneManager);
+            List<BaseBlock> target = Blocks.FindAll(t => t is DragonStoneManager);
             if (target != null && target.Count > 0)
             {
                 return true;

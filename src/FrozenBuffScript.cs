@@ -1,6 +1,5 @@
 using Assets.Script.Block;
 using Assets.Script.Block.Base;
-using Assets.Script.Block.Enemy.Boss;
 using Assets.Script.Buff;
 using Assets.Script.Common;
 using Assets.Script.Main;

@@ -30,7 +30,7 @@ public class GhostManager : Assets.Script.Block.Base.EnemyBaseBlock
         base.OnInit();
     }
 
-    public override Assets.Script.Data.Model.DirectWoundResult DirectWound(Assets.Script.Block.Base.BaseBlock origin, bool AcceptEffect, WoundResultType resultType, int dmg, int shieldDmg = 0, int healthDmg = 0)
+    public override Assets.Script.Data.Model.DirectWoundResult DirectWound(BaseBlock origin, bool AcceptEffect, WoundResultType resultType, int dmg, int shieldDmg = 0, int healthDmg = 0)
     {
         // While fleeing, every hit is cut to 1 damage whatever its type or size; shield and health
         // damage are dropped.

@@ -223,7 +223,7 @@ public class GoldSmiteManager : CoinBaseBlock
             // Damage is applied only when the enemy reports that it can be wounded.
             if (enemy.GetWoundStatus(out woundResult))
             {
-                enemy.DirectWound(Battle_Manager.Player, accept: true, woundResult, damage);
+                enemy.DirectWound(Battle_Manager.Player, AcceptEffect: true, woundResult, damage);
             }
         }
         else
@@ -244,7 +244,7 @@ public class GoldSmiteManager : CoinBaseBlock
                     WoundResultType woundResult2 = WoundResultType.Normal;
                     if (enemyBaseBlock.GetWoundStatus(out woundResult2))
                     {
-                        enemyBaseBlock.DirectWound(Battle_Manager.Player, accept: true, woundResult2, damage);
+                        enemyBaseBlock.DirectWound(Battle_Manager.Player, AcceptEffect: true, woundResult2, damage);
                     }
                 }
             }

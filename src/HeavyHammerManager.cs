@@ -3,6 +3,7 @@ using UnityEngine;
 using Assets.Script.Block.Base;
 using Assets.Script.Effect.MainEffect;
 using Assets.Script.Data.Model;
+using Assets.Script.Common;
 
 /// <summary>
 /// Attack block with three levels; each level pairs a damage value with a shield damage rate.

@@ -1,7 +1,6 @@
 using Assets.Script.Block.Base;
 using Assets.Script.Common;
 using Assets.Script.Data.Model;
-using Assets.Script.Log;
 using Assets.Script.Main;
 using UnityEngine;
 

@@ -300,8 +300,8 @@ public class LearnAreaManager : SingleAreaStorage
         GameManager.Instance.PlayerInfo.ChangeLearnBlock(new string[] { ShieldPrefabID });
         foreach (var block in battleManager.Blocks)
         {
-            // Empty cells and objectives keep their place.
-            if (block.MainType == BlockType.None || block.MainType == BlockType.Objective)
+            // Empty cells and the player keep their place.
+            if (block.MainType == BlockType.None || block.MainType == BlockType.Player)
                 continue;
             var hidetime = UnityEngine.Random.Range(0, 0.3f);
             var showtime = UnityEngine.Random.Range(0.1f, 0.3f);
@@ -315,7 +315,7 @@ public class LearnAreaManager : SingleAreaStorage
         GameManager.Instance.PlayerInfo.ChangeLearnBlock(new string[] { AttackPrefabID });
         foreach (var block in battleManager.Blocks)
         {
-            if (block.MainType == BlockType.None || block.MainType == BlockType.Objective)
+            if (block.MainType == BlockType.None || block.MainType == BlockType.Player)
                 continue;
             var hidetime = UnityEngine.Random.Range(0, 0.3f);
             var showtime = UnityEngine.Random.Range(0.1f, 0.3f);
@@ -329,7 +329,7 @@ public class LearnAreaManager : SingleAreaStorage
         GameManager.Instance.PlayerInfo.ChangeLearnBlock(new string[] { HealthPrefabID });
         foreach (var block in battleManager.Blocks)
         {
-            if (block.MainType == BlockType.None || block.MainType == BlockType.Objective)
+            if (block.MainType == BlockType.None || block.MainType == BlockType.Player)
                 continue;
             var hidetime = UnityEngine.Random.Range(0, 0.3f);
             var showtime = UnityEngine.Random.Range(0.1f, 0.3f);
@@ -345,7 +345,7 @@ public class LearnAreaManager : SingleAreaStorage
     {
         yield return new WaitForSeconds(delay);
         var prefab = BlockHelper.GetBlockPrefabByID(id, PlayerClass.Dwarf);
-        battleManager.SetSingleBlock((prefab as GameObject).GetComponent<BaseBlock>(), pos);
+        battleManager.SetSingleBlock((prefab as GameObject).GetComponent<BaseBlock>(), pos, 0);
     }
     /// <summary>
     /// Replaces the path's end tile with the enemy, so the attack hint line finishes on the enemy.

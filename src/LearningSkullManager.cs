@@ -3,9 +3,6 @@ using Assets.Script.Buff;
 using Assets.Script.Common;
 using Assets.Script.Data.Model;
 using Assets.Script.Effect.MainEffect;
-using Assets.Script.Knapsack;
-using Assets.Script.Prop;
-using DG.Tweening;
 using UnityEngine;
 /// <summary>
 /// 学习骷髅

@@ -4,7 +4,6 @@ using Assets.Script.Buff;
 using Assets.Script.Common;
 using Assets.Script.Data.Model;
 using Assets.Script.Effect.MainEffect;
-using Assets.Script.Map;
 
 public class MageSkullManager : EnemyBaseBlock
 {

@@ -78,7 +78,7 @@ public class MagentCoinEffectScript : MonoBehaviour
         Destroy(coin, endtime);
         // The coins are credited and the block is hidden only after the coin has reached the UI.
         getCoin(block as CoinBaseBlock); 
-        block.Hide(Wait:0,giveCoin:true,pickUp:true, animationTime:0.25f);
+        block.Hide(delay:0,destory:true,needCallRemove:true, animationtime:0.25f);
     }
     /// <summary>
     /// Amount by quality, plain or upgraded: Normal 1 or 2, Rare 4 or 6, Epic 10 or 15. Any other

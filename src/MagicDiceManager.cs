@@ -86,7 +86,7 @@ public class MagicDiceManager : CoinBaseBlock
                 }
                 // Gold goes through AddCombatCoin, while the other stats are raised directly.
                 // Attack is Damage, shield is ShieldMax and health is HpMax.
-                GameManager.Instance.PlayerInfo.AddCombatCoin(num2);
+                GameManager.Instance.PlayerInfo.AddCombatCoin(num2, new AnimationConfig());
                 break;
             case 2:
                 showType = BlockType.Defense;

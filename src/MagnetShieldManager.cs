@@ -86,7 +86,7 @@ public class MagnetShieldManager : DefenseBaseBlock
         // duration.
         ShowObjectSprite.sortingOrder = 20;
         BackComponent.Hide(time, 0);
-        AnimationHelper.Hide(ShowObjectSprite, time, 0, 0);
+        UnityEngine.AnimationHelper.Hide(ShowObjectSprite, time, 0, 0);
         blockStatus.HideBuff();
     }
     /// <summary>

@@ -2,7 +2,6 @@ using Assets.Script.Common;
 using Assets.Script.Data.Model;
 using Assets.Script.Main;
 using Assets.Script.PlayerLevelEffect;
-using Assets.Script.Select;
 
 
 using System;

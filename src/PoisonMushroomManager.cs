@@ -2,7 +2,6 @@ using UnityEngine;
 using Assets.Script.Block.Base;
 using Assets.Script.Data.Model;
 using Assets.Script.Data;
-using Assets.Script.Stage;
 using Assets.Script.Common;
 
 /// <summary>

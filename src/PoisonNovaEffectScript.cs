@@ -14,7 +14,6 @@ using Assets.Script.Main;
 
 using Assets.Script.Buff;
 
-using Assets.Script.Effect.UI;
 
 using Assets.Script.Effect.MainEffect;
 
@@ -112,7 +111,7 @@ public class PoisonNovaEffectScript : BaseEffect {
 
             else {
 
-                if (block.MainType == BlockMainType.BMT_Player) {
+                if (block.MainType == BlockType.Player) {
 
                     switch (Random.Range(0, 3)) {
 

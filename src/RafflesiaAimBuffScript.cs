@@ -2,7 +2,6 @@ using Assets.Script.Block.Base;
 using Assets.Script.Buff;
 using Assets.Script.Common;
 using Assets.Script.Main;
-using Dreamteck.Splines;
 using UnityEngine;
 
 /// <summary>

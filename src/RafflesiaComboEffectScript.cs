@@ -4,8 +4,6 @@ using UnityEngine;
 using Assets.Script.Effect.MainEffect;
 using Assets.Script.Common;
 using Assets.Script.Main;
-using Assets.Script.Skill.Boss;
-using Assets.Script.GameEvent;
 using Assets.Script.Block.Base;
 
 /// <summary>

@@ -3,7 +3,6 @@ using System.Collections;
 using Assets.Script.Block.Base;
 using Assets.Script.Data.Model;
 using Assets.Script.Data;
-using Assets.Script.Stage;
 using Assets.Script.Common;
 using Assets.Script.Effect.MainEffect;
 using Assets.Script.Buff;

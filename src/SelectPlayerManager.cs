@@ -189,7 +189,7 @@ public class SelectPlayerManager : MonoBehaviour
             
             LoadReady();
             AudioHelper.PlayOneShot(Audio, openClip);
-            AnimationHelper.Show(Mask, 0.3f, 0, 0.7f);
+            UnityEngine.AnimationHelper.Show(Mask, 0.3f, 0, 0.7f);
             // Slides the panel down from its hidden Y of 25 to Y -1.
             LeanTween.moveY(battleReady.gameObject, -1, 0.3f);
         }
@@ -217,7 +217,7 @@ public class SelectPlayerManager : MonoBehaviour
     }
     private void InitReady()
     {
-        AnimationHelper.Hide(Mask);
+        UnityEngine.AnimationHelper.Hide(Mask);
         // Parks the panel off screen at battleReadyHideYpos until a run with a WoodHouse slides it
         // in.
         battleReady.transform.position = new Vector3(0, battleReadyHideYpos);
@@ -225,7 +225,7 @@ public class SelectPlayerManager : MonoBehaviour
         battleReady.OnBlockShow += BattleReady_OnBlockShow;
         battleReady.OnClose += BattleReady_OnClose;
         battleReady.OnStart += BattleReady_OnStart;
-        AnimationHelper.Hide(Mask2);
+        UnityEngine.AnimationHelper.Hide(Mask2);
     }
     /// <summary>
     /// Saves the run before sliding the panel away. The scene change waits for the slide to finish,
@@ -238,7 +238,7 @@ public class SelectPlayerManager : MonoBehaviour
         UserData.SavePlayerInfo(GameManager.Instance.PlayerInfo);
         AudioHelper.PlayOneShot(Audio, closeClip);
 
-        AnimationHelper.Hide(Mask, 0.1f, 0f, 0f);
+        UnityEngine.AnimationHelper.Hide(Mask, 0.1f, 0f, 0f);
         LeanTween.moveY(battleReady.gameObject, battleReadyHideYpos, 0.1f).setOnComplete(() =>
         {
             nextscene = SceneHelper.SCENE_LoadBattle;
@@ -249,7 +249,7 @@ public class SelectPlayerManager : MonoBehaviour
     {
         AudioHelper.PlayOneShot(Audio, closeClip);
 
-        AnimationHelper.Hide(Mask, 0.1f, 0f, 0f);
+        UnityEngine.AnimationHelper.Hide(Mask, 0.1f, 0f, 0f);
         LeanTween.moveY(battleReady.gameObject, battleReadyHideYpos, 0.1f);
         // Closing the panel without starting re-enables the menu that selection had disabled.
         enableMainButton(true);
@@ -271,7 +271,7 @@ public class SelectPlayerManager : MonoBehaviour
         }
         block2.CurrentUpgrade = Lv;
         AudioHelper.PlayOneShot(Audio, openClip);
-        AnimationHelper.Show(Mask2, 0.1f, 0f, 0.7f);
+        UnityEngine.AnimationHelper.Show(Mask2, 0.1f, 0f, 0.7f);
         BlockShowManager show = Instantiate(blockShowPrefab);
         show.Init(block2);
         show.transform.SetParent(blockShowContainer.transform);
@@ -284,7 +284,7 @@ public class SelectPlayerManager : MonoBehaviour
     private void Show_OnClose(BlockShowManager sender,BaseBlock block, string blockID)
     {
         battleReady.setButtonEnable(true);
-        AnimationHelper.Hide(Mask2, 0.1f, 0f, 0f);
+        UnityEngine.AnimationHelper.Hide(Mask2, 0.1f, 0f, 0f);
         LeanTween.moveLocalY(sender.gameObject, 2000, 0.1f);
         // Destruction is delayed by the 0.1 s slide-out so the animation can finish.
         Destroy(sender.gameObject,0.1f);

@@ -4,7 +4,6 @@ using Assets.Script.Common;
 using Assets.Script.Data.Model;
 using Assets.Script.Effect.MainEffect;
 using Assets.Script.Main;
-using Assets.Script.Scene;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

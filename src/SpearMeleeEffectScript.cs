@@ -98,7 +98,7 @@ public class SpearMeleeEffectScript : BaseEffect {
             yield return new WaitForSeconds(attackTime * 0.5f);
 
             // Damage lands at the end of the forward half, when the spear is at its deepest.
-            if (Target.MainType == BlockMainType.BMT_Player) {
+            if (Target.MainType == BlockType.Player) {
 
                 WoundResultType resultT = WoundResultType.Normal;
 

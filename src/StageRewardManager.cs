@@ -1,8 +1,6 @@
 using Assets.Script.Common;
 using Assets.Script.Data.Model;
-using Assets.Script.Data.TableModel;
 using Assets.Script.Main;
-using Boomlagoon.JSON;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,13 +4,12 @@ using Assets.Script.Block.Base;
 using Assets.Script.Main;
 using Assets.Scripts.Common;
 using UnityEngine;
-using static DescriptionManager;
 using Assets.Script.Block;
 
 /// <summary>
-/// Boss area with no behaviour of its own; everything comes from SingleAreaStorage.
+/// Boss area with no behaviour of its own; everything comes from CommonBossAreaManager.
 /// </summary>
-public class ToxicLairBossAreaManager : SingleAreaStorage
+public class ToxicLairBossAreaManager : CommonBossAreaManager
 {
     // Use this for initialization
     void Start()

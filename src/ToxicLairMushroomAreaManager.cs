@@ -5,7 +5,6 @@ using Assets.Script.Main;
 using Assets.Scripts.Common;
 using System.Collections.Generic;
 using UnityEngine;
-using static DescriptionManager;
 using Assets.Script.Block;
 
 /// <summary>

@@ -3,7 +3,6 @@ using Assets.Script.Buff;
 using Assets.Script.Common;
 using Assets.Script.Effect.WoundEffect;
 using Assets.Script.Main;
-using Dreamteck.Splines;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -188,7 +188,7 @@ public class WolfManager : Assets.Script.Block.Base.EnemyBaseBlock
             return 0;
         }
 
-        if (attackSource.MainType != MainObjectType.Hero)
+        if (attackSource.MainType != BlockType.Player)
         {
             return 0;
         }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Assets.Script.Common;
 /// <summary>
 /// Floating damage number for one block: pops from half to 1.2x scale, settles at 1x, then after
 /// one second grows and fades while the object is destroyed.

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Assets.Script.Common;
 
 public class blockwoundScript : MonoBehaviour
 {

@@ -30,7 +30,7 @@ public class testmanager : MonoBehaviour
         dodgewoundscript dodge = Instantiate(dodgePrefab);
         // The parent must be set before Init so the instance is set up inside the canvas.
         dodge.transform.SetParent(parent.transform);
-        dodge.Init();
+        dodge.Init(null);
     }
 
     // Update is called once per frame

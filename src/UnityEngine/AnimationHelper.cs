@@ -14,7 +14,7 @@ namespace UnityEngine
         /// <summary>
         /// The fade always starts from alpha 1, whatever the sprite's current alpha is.
         /// </summary>
-        public static void Hide(this SpriteRenderer st, float time, float delay, float alpha = 0)
+        public static void Hide(this SpriteRenderer st, float time, float delay = 0, float alpha = 0)
         {
             LeanTween.value(1, alpha, time).setOnUpdate(
                    (float a) =>
@@ -26,7 +26,7 @@ namespace UnityEngine
         /// <summary>
         /// The fade always starts from alpha 0, so a visible sprite first jumps to transparent.
         /// </summary>
-        public static void Show(this SpriteRenderer st, float time, float delay, float alpha = 1)
+        public static void Show(this SpriteRenderer st, float time, float delay = 0, float alpha = 1)
         {
             LeanTween.value(0, alpha, time).setOnUpdate(
                   (float a) =>

@@ -16,7 +16,7 @@ namespace UnityEngine.UI
         /// Fades alpha from 1 to 0 over time after delay, starting from 1 whatever the current
         /// value.
         /// </summary>
-        public static void Hide(this MaskableGraphic st, float time, float delay)
+        public static void Hide(this MaskableGraphic st, float time, float delay = 0)
         {
             LeanTween.value(1, 0, time).setOnUpdate(
                    (float a) =>
@@ -28,7 +28,7 @@ namespace UnityEngine.UI
         /// <summary>
         /// Fades from 0 up to alpha; the graphic jumps to transparent first if it was visible.
         /// </summary>
-        public static void Show(this MaskableGraphic st, float time, float delay, float alpha = 1)
+        public static void Show(this MaskableGraphic st, float time, float delay = 0, float alpha = 1)
         {
             LeanTween.value(0, alpha, time).setOnUpdate(
                   (float a) =>

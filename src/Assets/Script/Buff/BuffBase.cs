@@ -383,7 +383,7 @@ namespace Assets.Script.Buff
         /// Buff开始
         /// </summary>
         /// <returns>持续时间</returns>
-        public float BuffStart(float delay)
+        public float BuffStart(float delay = 0)
         {
             Begin();
             return delay;
@@ -394,7 +394,7 @@ namespace Assets.Script.Buff
         /// </summary>
         /// <param name="delay">延迟开始</param>
         /// <returns>持续时间</returns>
-        public float BuffActive(float delay)
+        public float BuffActive(float delay = 0)
         {
             // Stopped buffs take no action and use no time.
             if (!Actived)

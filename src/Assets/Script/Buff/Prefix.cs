@@ -1,4 +1,3 @@
-using Assets.Script.Buff.Impl;
 using Assets.Script.Common;
 using UnityEngine;
 

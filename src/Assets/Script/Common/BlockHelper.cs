@@ -9,7 +9,7 @@ namespace Assets.Script.Common
 /// <summary>
 /// Static helpers for loading block prefabs and for finding or randomly picking board blocks.
 /// </summary>
-public class BlockHelper
+public static class BlockHelper
 {
     /// <summary>
     /// The id must be "kind-name" with exactly one dash, or null is returned. Kinds 2 to 5 fill the
@@ -90,7 +90,7 @@ public class BlockHelper
     /// whose LockFrom is empty are returned. The query is deferred, so it reads the list when it is
     /// enumerated, not when it is built.
     /// </summary>
-    public static IEnumerable<BaseBlock> SearchNearbyNature(List<BaseBlock> blocklist, float x , float y ,bool includeLocked,int range=1)
+    public static IEnumerable<BaseBlock> SearchNearbyNature(this List<BaseBlock> blocklist, float x , float y ,bool includeLocked = false,int range=1)
     {
         if (includeLocked == false)
         {
@@ -117,7 +117,7 @@ public class BlockHelper
         }
     }
 
-    public static bool IsNature(BaseBlock block)
+    public static bool IsNature(this BaseBlock block)
     {
         if (block == null)
             return false;
@@ -222,7 +222,7 @@ public class BlockHelper
         return directionNormal * (distance) + start;
     }
 
-    public static bool IsNearbyWithCenter(Vector2 OriginPos, Vector2 CenterPos, int Range)
+    public static bool IsNearbyWithCenter(this Vector2 OriginPos, Vector2 CenterPos, int Range)
     {
         if (Mathf.Abs(OriginPos.x - CenterPos.x) <= Range && Mathf.Abs(OriginPos.y - CenterPos.y) <= Range)
         {

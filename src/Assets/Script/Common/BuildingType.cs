@@ -1,4 +1,3 @@
-using Assets.Script.SaveCore.ImplSO;
 using System;
 using UnityEngine;
 

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Assets.Script.Data.Block;
 using Assets.Script.Data.Building;
 using Assets.Script.Main;
-using Assets.Script.Data.Tile;
 
 namespace Assets.Script.Common
 {

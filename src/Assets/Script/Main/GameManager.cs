@@ -1,12 +1,8 @@
-using Assets.Script.BattleModule;
 using Assets.Script.Common;
 using Assets.Script.Data;
 using Assets.Script.Data.Building;
 using Assets.Script.Data.Model;
 using Assets.Script.Data.StorageScriptObject;
-using Assets.Script.GameScene;
-using Assets.Script.If;
-using Assets.Script.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -127,12 +123,12 @@ namespace Assets.Script.Main
 
 
         /// <summary>
-        /// Only PlayerClass.Dwar assigns the lists. For any other class the caller's lists stay as
+        /// Only PlayerClass.Dwarf assigns the lists. For any other class the caller's lists stay as
         /// they were passed in.
         /// </summary>
         public void LoadBlocks(ref List<string> normalList, ref List<string> rareList, ref List<string> epicList, PlayerClass playerClass)
         {
-            if (playerClass == PlayerClass.Dwar)
+            if (playerClass == PlayerClass.Dwarf)
             {
                 normalList = Global.AllDwarfNormalBlockList;
                 rareList = Global.AllDwarfRareBlockList;

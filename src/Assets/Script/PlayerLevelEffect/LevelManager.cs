@@ -1,4 +1,3 @@
-using Assets.Script.Data.DataManager;
 using Assets.Script.Main;
 using System.Collections.Generic;
 
@@ -71,14 +70,14 @@ namespace Assets.Script.PlayerLevelEffect
         static Dictionary<string, int> classLevelEffect;
         /// <summary>
         /// Rebuilds a perk from its saved name, which is the class name stored by FirstRunEffect.
-        /// Unknown names and classes other than Newbie return null, so a new perk needs a case here
+        /// Unknown names and classes other than Dwarf return null, so a new perk needs a case here
         /// as well as in GetList.
         /// </summary>
         public static BaseLevelEffect GenerateInstance(string effectName, Common.PlayerClass playerClass)
         {
             switch (playerClass)
             {
-                case Common.PlayerClass.Newbie:
+                case Common.PlayerClass.Dwarf:
                     switch (effectName)
                     {
                         case "ReduceDmgOnShield":
@@ -124,7 +123,7 @@ namespace Assets.Script.PlayerLevelEffect
             List<BaseLevelEffect> effectlist = new List<BaseLevelEffect>();
             switch (playerClass)
             {
-                case Common.PlayerClass.Newbie:
+                case Common.PlayerClass.Dwarf:
                     ReduceDmgOnShield reduceDmgOnShield = new ReduceDmgOnShield();
                     effectlist.Add(reduceDmgOnShield);
                     BlockOnShield blockOnShield = new BlockOnShield();

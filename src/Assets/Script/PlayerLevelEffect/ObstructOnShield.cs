@@ -1,6 +1,5 @@
 using System;
 using Assets.Script;
-using static Block.CharacterBlock;
 using Assets.Script.Common;
 
 namespace Assets.Script.PlayerLevelEffect

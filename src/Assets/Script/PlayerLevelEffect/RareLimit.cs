@@ -1,6 +1,5 @@
 using Assets.Script.Common;
 using Assets.Script.Main;
-using static Block.CharacterBlock;
 
 namespace Assets.Script.PlayerLevelEffect
 {

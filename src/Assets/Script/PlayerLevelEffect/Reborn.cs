@@ -1,4 +1,3 @@
-using static Block.CharacterBlock;
 using Assets.Script.Common;
 
 namespace Assets.Script.PlayerLevelEffect

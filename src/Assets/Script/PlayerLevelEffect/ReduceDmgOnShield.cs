@@ -1,7 +1,5 @@
 using Assets.Script.Main;
-using Block;
 using System;
-using static Block.CharacterBlock;
 using Assets.Script.Common;
 
 namespace Assets.Script.PlayerLevelEffect

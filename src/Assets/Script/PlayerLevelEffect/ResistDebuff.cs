@@ -1,7 +1,5 @@
 using Assets.Script.Common;
-using Block;
 using System;
-using static Block.CharacterBlock;
 
 namespace Assets.Script.PlayerLevelEffect
 {

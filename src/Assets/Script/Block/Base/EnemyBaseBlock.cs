@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Script.Block.Data;
 using Assets.Script.Buff;
 using Assets.Script.Common;
 using Assets.Script.Data.Model;

@@ -52,8 +52,8 @@ public class TranslateText : MonoBehaviour
                 break;
         }
 
-        // Every language other than ENG gets the Chinese font.
-        if (GameManager.Instance.GameLanguage == Language.ENG)
+        // Every language other than English gets the Chinese font.
+        if (GameManager.Instance.GameLanguage == Language.English)
         {
             t.font = GameManager.Instance.EnglishFont;
         }

@@ -1,6 +1,5 @@
 using Assets.Script.Block.Base;
 using Assets.Script.Common;
-using Assets.Script.Common.Language;
 using Assets.Script.Data.Model;
 using Assets.Script.Main;
 using System.Collections.Generic;

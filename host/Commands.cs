@@ -1,0 +1,107 @@
+// The host's commands: what a player's taps and touches do on a phone, and what they see.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using Assets.Script.Block.Base;
+using Assets.Script.Common;
+using Assets.Script.Main;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public static class Commands
+    {
+        /// <summary>Simulated seconds run after each command.</summary>
+        public const float Settle = 5f;
+
+        public static string Do(string line)
+        {
+            var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            string result;
+            switch (parts[0])
+            {
+                case "click": result = Click(string.Join(" ", parts.Skip(1))); break;
+                case "link": result = Link(parts.Skip(1).Select(Cell).ToArray()); break;
+                case "wait": Engine.Run(float.Parse(parts[1], CultureInfo.InvariantCulture)); result = ""; break;
+                case "show": result = Show(); break;
+                default: return "unknown command: " + parts[0] + "\n";
+            }
+            Engine.Run(Settle);
+            return result;
+        }
+
+        static Vector2Int Cell(string s)
+        {
+            var xy = s.Split(',');
+            return new Vector2Int(int.Parse(xy[0]), int.Parse(xy[1]));
+        }
+
+        /// <summary>Clicks an active, enabled, interactable button by its object's name.</summary>
+        public static string Click(string name)
+        {
+            var button = Engine.Live().Where(g => g.activeInHierarchy && g.name == name)
+                .Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null && b.enabled && b.interactable);
+            if (button == null) return "no button " + name + "\n";
+            button.onClick.Invoke();
+            return "";
+        }
+
+        /// <summary>A touch that goes down on the first cell, moves over the others, and lifts.</summary>
+        public static string Link(params Vector2Int[] cells)
+        {
+            var board = Find<BattleBlockManager>();
+            if (board == null) return "no board\n";
+            var points = cells.Select(c => board.Blocks.FirstOrDefault(b => b != null && b.BattlePosX == c.x && b.BattlePosY == c.y)).ToList();
+            if (points.Any(p => p == null)) return "no block at a cell\n";
+            var phase = TouchPhase.Began;
+            foreach (var block in points)
+            {
+                var screen = Camera.main.WorldToScreenPoint(ControllerOf(block).position);
+                Touch(phase, screen, 3);
+                phase = TouchPhase.Moved;
+            }
+            Touch(TouchPhase.Ended, Input.mousePosition, 1);
+            Input.Touches.Clear();
+            return "";
+        }
+
+        static Transform ControllerOf(BaseBlock block) =>
+            Engine.Live().Select(g => g.GetComponent<BattleControllerScript>()).First(c => c != null && c.Parent == block).transform;
+
+        static void Touch(TouchPhase phase, Vector3 position, int frames)
+        {
+            Input.Touches.Clear();
+            Input.Touches.Add(new UnityEngine.Touch { phase = phase, position = position });
+            Input.mousePosition = position;
+            for (var i = 0; i < frames; i++) Engine.Step();
+        }
+
+        static T Find<T>() where T : Component =>
+            Engine.Live().Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
+
+        public static string Show()
+        {
+            var sb = new StringBuilder();
+            sb.AppendLine("scene " + Engine.CurrentScene);
+            var live = Engine.Live().Where(g => g.activeInHierarchy).ToList();
+            var buttons = live.Where(g => g.GetComponent<Button>() != null).Select(g => g.name).Distinct();
+            sb.AppendLine("buttons: " + string.Join(", ", buttons));
+            foreach (var text in live.Select(g => g.GetComponent<Text>()).Where(t => t != null && !string.IsNullOrEmpty(t.text)))
+                sb.AppendLine($"  {text.name}: {text.text.Replace("\n", " | ")}");
+            var board = Find<BattleBlockManager>();
+            var player = GameManager.Instance.PlayerInfo;
+            if (board != null && board.Blocks != null && player != null)
+            {
+                sb.AppendLine($"player: hp {player.CurrentHp}/{player.HpMax} shield {player.CurrentShield}/{player.ShieldMax} coin {player.Coin} lv {player.LvStatus.Lv} exp {player.LvStatus.Exp}");
+                foreach (var b in board.Blocks.Where(b => b != null).OrderBy(b => b.BattlePosY).ThenBy(b => b.BattlePosX))
+                    sb.AppendLine($"  ({b.BattlePosX},{b.BattlePosY}) {b.GetType().Name}{Status(b)}");
+            }
+            return sb.ToString();
+        }
+
+        static string Status(BaseBlock b) => b is EnemyBaseBlock e ? $" hp {e.HpCurrent}/{e.HpMax} shield {e.ShieldCurrent} dmg {e.Damage}" : "";
+    }
+}

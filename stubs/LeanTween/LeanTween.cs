@@ -97,7 +97,7 @@ public class LTDescr
         if (delay > 0) { delay -= dt; if (delay > 0) return false; dt = -delay; delay = 0; }
         Start();
         passed += dt;
-        var ratio = time <= 0 ? 1 : Math.Min(1, passed / time);
+        var ratio = time <= 0 ? 1 : Math.Min(1, (passed + 1e-4f) / time);
         Apply(direction > 0 ? ratio : 1 - ratio);
         if (ratio < 1) return false;
         if (loopType == LeanTweenType.once || loopCount == 1 || loopCount == 0) { Complete(); return true; }

@@ -19,7 +19,7 @@ namespace UnityEngine.StandIn
         static List<MonoBehaviour> deferred;
         static string pendingScene;
 
-        /// <summary>Per-frame work of plug-ins (LeanTween), run after coroutines.</summary>
+        /// <summary>Per-frame work of plug-ins (LeanTween), run after Update and before coroutines.</summary>
         public static readonly List<Action> PerFrame = new List<Action>();
         /// <summary>Called at the end of the frame in which a scene was loaded, with the scene's name; builds it.</summary>
         public static Action<string> SceneBuilder;
@@ -190,6 +190,7 @@ namespace UnityEngine.StandIn
             foreach (var name in new[] { "FixedUpdate", "Update" })
                 foreach (var b in behaviours)
                     if (b.started && b.isEnabled && !b.destroyed && b.gameObject.activeInHierarchy) Send(b, name);
+            foreach (var a in PerFrame.ToList()) a();
             foreach (var co in coroutines.ToList())
             {
                 if (co.done) continue;
@@ -197,7 +198,6 @@ namespace UnityEngine.StandIn
                 if (Time.time + 1e-4f >= co.resumeAt && (co.child == null || co.child.done)) Advance(co);
             }
             coroutines.RemoveAll(c => c.done);
-            foreach (var a in PerFrame.ToList()) a();
             foreach (var b in behaviours)
                 if (b.started && b.isEnabled && !b.destroyed && b.gameObject.activeInHierarchy) Send(b, "OnGUI");
             EndOfFrame();

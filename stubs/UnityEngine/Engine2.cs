@@ -18,7 +18,8 @@ namespace UnityEngine
         public static void LogException(Exception exception) => Write(exception.GetType().Name + ": " + exception.Message, LogType.Exception, exception.StackTrace);
         static void Write(object message, LogType type, string stack = "")
         {
-            if (type != LogType.Log && type != LogType.Warning || Application.Verbose) Console.Error.WriteLine($"[{type}] {message}");
+            if (type != LogType.Log && type != LogType.Warning || Application.Verbose)
+                Console.Error.WriteLine($"[{type}] {message}" + (Application.Verbose ? "\n" + stack : ""));
             Application.Report(message?.ToString(), stack ?? "", type);
         }
     }

@@ -64,7 +64,11 @@ namespace UnityEngine
         Vector3[] positions = new Vector3[0];
         public float startWidth = 1, endWidth = 1;
         public int positionCount { get => positions.Length; set => Array.Resize(ref positions, Math.Max(0, value)); }
-        public void SetPosition(int index, Vector3 position) => positions[index] = position;
+        public void SetPosition(int index, Vector3 position)
+        {
+            if (index >= 0 && index < positions.Length) positions[index] = position;
+            else Debug.LogError("LineRenderer.SetPosition index out of bounds!");
+        }
         public Vector3 GetPosition(int index) => positions[index];
         public void SetPositions(Vector3[] newPositions) => Array.Copy(newPositions, positions, Math.Min(newPositions.Length, positions.Length));
         public int GetPositions(Vector3[] result)

@@ -10,26 +10,13 @@ using static Host.Scenes;
 
 namespace Host
 {
-    public static class Battle
+    public static partial class Battle
     {
         public static void Build()
         {
             Music();
             var root = Root("Battle", typeof(BattleManager), typeof(BattleBlockManager), typeof(BattleUIManager), typeof(BattleRoundManager),
                 typeof(BattleControllerManager), typeof(BattleCombatManager), typeof(BattleEventManager), typeof(BattleSpeechManager), typeof(PlayerLevelManager));
-            Set(root.GetComponent<BattleManager>(), "Result", Prefab("Result", result =>
-            {
-                var manager = result.GetComponent<BattleResultManager>();
-                Set(manager, "CoinItem", Prefab("CoinItem", item =>
-                {
-                    Child(item, "scoretiitle", typeof(Text));
-                    Child(item, "scorenum", typeof(Text));
-                }));
-                var btn = Child(result, "btn", typeof(Button));
-                Child(btn, "Text", typeof(Text));
-                Set(manager, "btn", btn.GetComponent<Button>());
-            }, typeof(BattleResultManager)).GetComponent<BattleResultManager>());
-
             var ui = root.GetComponent<BattleUIManager>();
             var config = Child(root, "Config");
             Child(config, "Button", typeof(Button), typeof(Image));
@@ -49,7 +36,7 @@ namespace Host
                 Child(Child(slot, "background", typeof(SpriteRenderer)), "showicon", typeof(SpriteRenderer));
                 Child(slot, "border", typeof(SpriteRenderer));
             }, typeof(BlockSlotScript)));
-            Set(ui, "EnemyWoundShow", Prefab("EnemyWound", typeof(WoundNumScript)));
+            Set(ui, "EnemyWoundShow", Prefab("EnemyWound", typeof(WoundNumScript), typeof(Text)));
             Set(ui, "BlockWoundShow", Prefab("BlockWound", typeof(blockwoundScript)));
             Set(ui, "ObstructWoundShow", Prefab("ObstructWound", typeof(blockwoundScript)));
             Set(ui, "dodgeWoundShow", Prefab("DodgeWound", typeof(dodgewoundscript)).GetComponent<dodgewoundscript>());
@@ -65,14 +52,8 @@ namespace Host
             Set(ui, "extraCoin", Prefab("ExtraCoin"));
             Set(ui, "healOnShield", Prefab("HealOnShield"));
 
-            var events = root.GetComponent<BattleEventManager>();
-            Set(events, "Mask", Prefab("Mask", typeof(SpriteRenderer)));
-            Set(events, "Mask2", Prefab("Mask2", typeof(SpriteRenderer)));
-            Set(events, "RewardDialogPrefab", Prefab("RewardDialog", typeof(BlockRewardManager)));
-            Set(events, "BonfireDialogPrefab", Prefab("BonfireDialog", typeof(BonfireEventManager)));
-            Set(events, "UpgradeDialogPrefab", Prefab("UpgradeDialog", typeof(BlacksmithEventManager)));
-            Set(events, "TrainingDummyDialogPrefab", Prefab("TrainingDummyDialog", typeof(TrainingDummyEventManager)));
-            Set(events, "WishingFountionDialogPrefab", Prefab("WishingFountionDialog", typeof(WishingFountionEventManager)));
+            Dialogs(root);
+            Events(root);
 
             var blocks = root.GetComponent<BattleBlockManager>();
             Set(blocks, "RewardChestPrefab", Resources.Load<GameObject>("Prefab/Event/RewardChest")?.GetComponent<EventBaseBlock>());

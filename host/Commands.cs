@@ -39,14 +39,25 @@ namespace Host
             return new Vector2Int(int.Parse(xy[0]), int.Parse(xy[1]));
         }
 
-        /// <summary>Clicks an active, enabled, interactable button by its object's name.</summary>
+        /// <summary>Clicks a shown, enabled, interactable button (or flips a toggle) by its object's name.</summary>
         public static string Click(string name)
         {
-            var button = Engine.Live().Where(g => g.activeInHierarchy && g.name == name)
-                .Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null && b.enabled && b.interactable);
-            if (button == null) return "no button " + name + "\n";
-            button.onClick.Invoke();
+            var shown = Engine.Live().Where(g => Shown(g) && g.name == name).ToList();
+            var button = shown.Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null && b.enabled && b.interactable);
+            var toggle = shown.Select(g => g.GetComponent<Toggle>()).FirstOrDefault(t => t != null && t.enabled && t.interactable);
+            if (button != null) button.onClick.Invoke();
+            else if (toggle != null) toggle.isOn = !toggle.isOn;
+            else return "no button " + name + "\n";
             return "";
+        }
+
+        /// <summary>Active and not scaled flat (the code hides objects by scaling them to zero).</summary>
+        static bool Shown(GameObject g)
+        {
+            if (!g.activeInHierarchy) return false;
+            for (var t = g.transform; t != null; t = t.parent)
+                if (t.localScale.x == 0 || t.localScale.y == 0) return false;
+            return true;
         }
 
         /// <summary>A touch that goes down on the first cell, moves over the others, and lifts.</summary>
@@ -86,16 +97,21 @@ namespace Host
         {
             var sb = new StringBuilder();
             sb.AppendLine("scene " + Engine.CurrentScene);
-            var live = Engine.Live().Where(g => g.activeInHierarchy).ToList();
+            var live = Engine.Live().Where(Shown).ToList();
             var buttons = live.Where(g => g.GetComponent<Button>() != null).Select(g => g.name).Distinct();
             sb.AppendLine("buttons: " + string.Join(", ", buttons));
+            var toggles = live.Select(g => g.GetComponent<Toggle>()).Where(t => t != null).Select(t => t.name + (t.isOn ? " on" : " off"));
+            if (toggles.Any()) sb.AppendLine("toggles: " + string.Join(", ", toggles));
+            foreach (var label in GUILayout.Drawn.Where(l => l.Length > 0)) sb.AppendLine("  gui: " + label.Replace("\n", " | "));
+            foreach (var audio in live.Select(g => g.GetComponent<AudioSource>()).Where(a => a != null && a.isPlaying && a.clip != null))
+                sb.AppendLine($"  playing: {audio.name}: {audio.clip.name}{(audio.loop ? " (loop)" : "")}");
             foreach (var text in live.Select(g => g.GetComponent<Text>()).Where(t => t != null && !string.IsNullOrEmpty(t.text)))
                 sb.AppendLine($"  {text.name}: {text.text.Replace("\n", " | ")}");
             var board = Find<BattleBlockManager>();
             var player = GameManager.Instance.PlayerInfo;
             if (board != null && board.Blocks != null && player != null)
             {
-                sb.AppendLine($"player: hp {player.CurrentHp}/{player.HpMax} shield {player.CurrentShield}/{player.ShieldMax} coin {player.Coin} lv {player.LvStatus.Lv} exp {player.LvStatus.Exp}");
+                sb.AppendLine($"player: hp {player.CurrentHp}/{player.HpMax} shield {player.CurrentShield}/{player.ShieldMax} coin {player.Coin} lv {player.LvStatus?.Lv} exp {player.LvStatus?.Exp}");
                 foreach (var b in board.Blocks.Where(b => b != null).OrderBy(b => b.BattlePosY).ThenBy(b => b.BattlePosX))
                     sb.AppendLine($"  ({b.BattlePosX},{b.BattlePosY}) {b.GetType().Name}{Status(b)}");
             }

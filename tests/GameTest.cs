@@ -18,6 +18,7 @@ namespace Game.Tests
 
         static GameTest()
         {
+            ResourceFiles.Root = Path.Combine(Path.GetDirectoryName(Here()), "..", "src", "Assets", "Resources");
             Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Saves);
             Scenes.Install();
         }
@@ -30,6 +31,8 @@ namespace Game.Tests
             GameManager.Instance.PlayerInfo = null;
             UnityEngine.Random.InitState(7);
         }
+
+        static string Here([System.Runtime.CompilerServices.CallerFilePath] string path = "") => path;
 
         protected static string SaveFile(string name) => Path.Combine(Saves, "Save", name);
 

@@ -14,8 +14,10 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+        /// <summary>Stand-in record: the clips played with PlayOneShot, in order.</summary>
+        public readonly System.Collections.Generic.List<AudioClip> OneShots = new System.Collections.Generic.List<AudioClip>();
+        public void PlayOneShot(AudioClip clip) => OneShots.Add(clip);
+        public void PlayOneShot(AudioClip clip, float volumeScale) => OneShots.Add(clip);
     }
 
     public sealed class AudioListener : AudioBehaviour

@@ -15,29 +15,30 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        public static Object Load(string path) => Assets.Load(path);
-        public static T Load<T>(string path) where T : Object => Assets.Load(path) as T;
-        public static Object[] LoadAll(string path) => Assets.LoadAll(path);
+        public static Object Load(string path) => ResourceFiles.Load(path);
+        public static T Load<T>(string path) where T : Object => ResourceFiles.Load(path) as T;
+        public static Object[] LoadAll(string path) => ResourceFiles.LoadAll(path);
     }
 }
 
 namespace UnityEngine.StandIn
 {
-    public static class Assets
+    public static class ResourceFiles
     {
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         static Dictionary<string, Type> types;
         static string root;
 
-        /// <summary>The Resources folder: RESOURCES_PATH, else src/Assets/Resources found above the program.</summary>
+        /// <summary>The Resources folder: RESOURCES_PATH, else src/Assets/Resources found above the program or the working folder.</summary>
         public static string Root
         {
             get
             {
                 if (root != null) return root;
                 root = Environment.GetEnvironmentVariable("RESOURCES_PATH");
-                for (var d = new DirectoryInfo(AppContext.BaseDirectory); root == null && d != null; d = d.Parent)
-                    if (Directory.Exists(Path.Combine(d.FullName, "src", "Assets", "Resources"))) root = Path.Combine(d.FullName, "src", "Assets", "Resources");
+                foreach (var start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+                    for (var d = new DirectoryInfo(start); root == null && d != null; d = d.Parent)
+                        if (Directory.Exists(Path.Combine(d.FullName, "src", "Assets", "Resources"))) root = Path.Combine(d.FullName, "src", "Assets", "Resources");
                 return root;
             }
             set { root = value; cache.Clear(); }
@@ -65,7 +66,8 @@ namespace UnityEngine.StandIn
             if (types == null || !types.ContainsKey(name))
             {
                 types = new Dictionary<string, Type>();
-                foreach (var t in AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(a => { try { return a.GetTypes(); } catch { return new Type[0]; } }))
+                foreach (var t in AppDomain.CurrentDomain.GetAssemblies()
+                    .Where(a => a == typeof(Object).Assembly || a.GetReferencedAssemblies().Any(r => r.Name == "UnityEngine")).SelectMany(a => { try { return a.GetTypes(); } catch { return new Type[0]; } }))
                 {
                     if (t.FullName != null) types.TryAdd(t.FullName, t);
                     types.TryAdd(t.Name, t);

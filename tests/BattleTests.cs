@@ -1,0 +1,116 @@
+using System.Linq;
+using Assets.Script.Block.Base;
+using Assets.Script.Common;
+using Assets.Script.Main;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The battle as the host builds BattleScene: links activate blocks, enemies act, kills count,
+    /// levels rise. Blocks are put in place the way LearnAreaManager does (hide, then SetSingleBlock).
+    /// </summary>
+    public class BattleTests : GameTest
+    {
+        static BattleManager Battle => Engine.Live().Select(g => g.GetComponent<BattleManager>()).First(b => b != null);
+        static Assets.Script.Data.Model.PlayerInfoModel Player => GameManager.Instance.PlayerInfo;
+
+        /// <summary>A new Dwarf run past the tutorial, on its board.</summary>
+        static void NewRun()
+        {
+            Start();
+            GameManager.Instance.UserInfo.HasLearned = true;
+            Do("click btnStart");
+            Do("click btnDwarf");
+            Assert.Equal(BattleManager.Step.PlayerLink, Battle.CurrentStep);
+        }
+
+        static BaseBlock At(int x, int y) => Battle.Blocks.First(b => b != null && b.BattlePosX == x && b.BattlePosY == y);
+
+        static T Place<T>(string prefabPath, int x, int y) where T : BaseBlock
+        {
+            At(x, y).Hide(0, true, false);
+            Engine.Run(0.5f);
+            var prefab = Resources.Load<GameObject>(prefabPath).GetComponent<T>();
+            return prefab is EnemyBaseBlock enemy
+                ? (T)(BaseBlock)Battle.GetComponent<BattleBlockManager>().SetSingleEnemy(enemy, new Vector2(x, y))
+                : (T)Battle.SetSingleBlock(prefab, new Vector2(x, y), 0);
+        }
+
+
+        [Theory]
+        [InlineData("Prefab/Block/Dwarf/Coin/5-1", 0, 0, 1)]
+        [InlineData("Prefab/Block/Dwarf/Defense/3-1", 0, 2, 0)]
+        [InlineData("Prefab/Block/Dwarf/Potion/4-1", 2, 0, 0)]
+        public void ALinkActivatesTheBlockWithItsNumbers(string block, int hp, int shield, int coin)
+        {
+            NewRun();
+            Player.SetHpCurrent(Player.CurrentHp - 10);
+            var before = (Player.CurrentHp, Player.CurrentShield, Player.Coin);
+            Place<BaseBlock>(block, 1, 0);
+            Do("link 0,0 1,0");
+            Assert.Equal((before.CurrentHp + hp, before.CurrentShield + shield, before.Coin + coin), (Player.CurrentHp, Player.CurrentShield, Player.Coin));
+            Assert.Equal(2, Battle.GetComponent<BattleRoundManager>().Round);
+            Assert.Empty(Engine.Errors);
+        }
+    
+        [Fact]
+        public void AnAttackChainKillsTheEnemy()
+        {
+            NewRun();
+            Place<BaseBlock>("Prefab/Block/Dwarf/Attack/2-1", 1, 0);
+            var skull = Place<EnemyBaseBlock>("Prefab/Enemy/Skull", 2, 0);
+            Do("link 0,0 1,0 2,0");
+            Assert.DoesNotContain(skull, Battle.Blocks);
+            Assert.Equal(1, Battle.GetComponent<BattleRoundManager>().Kill);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void AnEnemyInRangeWoundsThePlayerOnItsTurn()
+        {
+            NewRun();
+            var skull = Place<EnemyBaseBlock>("Prefab/Enemy/Skull", 1, 1);
+            var hp = Player.CurrentHp;
+            Place<BaseBlock>("Prefab/Block/Dwarf/Coin/5-1", 0, 1);
+            Do("link 0,0 0,1");
+            Assert.Equal(hp, Player.CurrentHp);
+            Place<BaseBlock>("Prefab/Block/Dwarf/Coin/5-1", 0, 1);
+            Do("link 0,0 0,1");
+            Assert.Equal(hp - skull.Damage, Player.CurrentHp);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void TheLinkRulesRefuseABlockOutOfRangeOrOfTheWrongType()
+        {
+            NewRun();
+            var coin = Place<BaseBlock>("Prefab/Block/Dwarf/Coin/5-1", 1, 0);
+            var shield = Place<BaseBlock>("Prefab/Block/Dwarf/Defense/3-1", 2, 0);
+            Do("link 0,0 2,0");
+            Assert.Equal(1, Battle.GetComponent<BattleRoundManager>().Round);
+            Assert.True(coin != null);
+            Do("link 0,0 1,0 2,0");
+            Assert.Equal((1, 0), (Player.Coin, Player.CurrentShield));
+            Assert.True(shield != null);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void ExperienceFromALongChainRaisesALevelWhoseEffectApplies()
+        {
+            NewRun();
+            Player.LvStatus.Exp = 9;
+            var path = new[] { (1, 0), (2, 0), (3, 0), (4, 0), (5, 0), (5, 1), (4, 1), (3, 1), (2, 1) };
+            foreach (var (x, y) in path) Place<BaseBlock>("Prefab/Block/Dwarf/Coin/5-1", x, y);
+            Do("link 0,0 " + string.Join(" ", path.Select(p => p.Item1 + "," + p.Item2)));
+            Assert.Equal(1, Player.LvStatus.Lv);
+            Do("click btnSkill1");
+            Assert.Single(Player.LvStatus.EffectList);
+            Assert.Equal(BattleManager.Step.PlayerLink, Battle.CurrentStep);
+            Assert.Empty(Engine.Errors);
+        }
+    }
+}

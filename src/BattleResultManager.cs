@@ -276,6 +276,7 @@ public class BattleResultManager : MonoBehaviour
                 TotalCoinText.text = ((int)val).ToString();
             });
             GameManager.Instance.UserInfo.Coin += (addnum);
+            Assets.Script.Data.UserData.SaveUserInfo(GameManager.Instance.UserInfo);
         }
     }
 
@@ -294,6 +295,7 @@ public class BattleResultManager : MonoBehaviour
                 TotalCoinText.text = ((int)val).ToString();
             });
             GameManager.Instance.UserInfo.Coin += (addnum);
+            Assets.Script.Data.UserData.SaveUserInfo(GameManager.Instance.UserInfo);
         }
     }
 

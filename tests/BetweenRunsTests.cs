@@ -286,6 +286,7 @@ namespace Game.Tests
             var user = Result(60);
             Do("click btnReward(Clone)");
             Assert.Equal(160 + bonus, user.Coin);
+            Assert.Equal(160 + bonus, UserData.GetUser().Coin);
             Assert.Empty(Engine.Errors);
         }
 

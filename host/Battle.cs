@@ -46,7 +46,7 @@ namespace Host
                 Child(text, "Text", typeof(Text));
                 Child(text, "inps", typeof(ParticleSystem));
                 Child(text, "outps", typeof(ParticleSystem));
-            })), typeof(BigEffectTextScript)));
+            })), typeof(BigEffectTextScript), typeof(AudioSource)));
             Set(ui, "Mask", Prefab("Mask", typeof(SpriteRenderer)));
             Set(ui, "expShowPrefab", Prefab("ExpShow", show => Child(show, "Text", typeof(Text))));
             Set(ui, "extraCoin", Prefab("ExtraCoin"));

@@ -26,7 +26,12 @@ namespace Host
             }, typeof(BattleResultManager)).GetComponent<BattleResultManager>());
 
             // The block card of the reward, equipped-blocks and blacksmith screens; the buff row of the buff panels.
-            var slot = Prefab("Slot", typeof(BlockRewardSlotManager));
+            var slot = Prefab("Slot", card =>
+            {
+                var btn = Child(card, "btn", typeof(Button), typeof(Image));
+                Set(card.GetComponent<BlockRewardSlotManager>(), "btn", btn.GetComponent<Button>());
+                Set(card.GetComponent<BlockRewardSlotManager>(), "btnText", Child(btn, "btnText", typeof(Text)).GetComponent<Text>());
+            }, typeof(BlockRewardSlotManager));
             var buffRow = Prefab("BuffRow", typeof(ShowBuffSlotScript), typeof(Image));
             var mask = Prefab("Mask", typeof(SpriteRenderer));
 

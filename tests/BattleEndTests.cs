@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Assets.Script.Buff;
 using Assets.Script.Common;
 using Assets.Script.Data;
 using Assets.Script.Data.Model;
@@ -9,99 +10,215 @@ using Host;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Game.Tests
 {
+    /// <summary>The end of a battle (stage win, game win, loss, quit, abandon) and the battle's panels.</summary>
     public class BattleEndTests : GameTest
     {
-        readonly ITestOutputHelper output;
-        public BattleEndTests(ITestOutputHelper output) { this.output = output; }
+        static T Find<T>() where T : Component => Engine.Live().Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
+        static PlayerInfoModel Player => GameManager.Instance.PlayerInfo;
+        static string[] Buttons() => Commands.Show().Split('\n')[1].Substring("buttons: ".Length).Split(", ");
+        static List<string> Texts(string name) => Engine.Live().Where(g => g.name == name && g.activeInHierarchy).Select(g => g.GetComponent<UnityEngine.UI.Text>()?.text).ToList();
 
-        static BattleBlockManager Board => Engine.Live().Select(g => g.GetComponent<BattleBlockManager>()).FirstOrDefault(c => c != null);
-
-        /// <summary>One link: the player to an enemy through attack blocks, else one step onto a plain block.</summary>
-        static string Step()
-        {
-            var board = Board;
-            var blocks = board.Blocks.Where(b => b != null).ToList();
-            var player = board.CurrentPlayer;
-            bool near(BaseBlock a, BaseBlock b) => Math.Max(Math.Abs(a.BattlePosX - b.BattlePosX), Math.Abs(a.BattlePosY - b.BattlePosY)) <= 1;
-            var paths = new Queue<List<BaseBlock>>(new[] { new List<BaseBlock> { player } });
-            while (paths.Count > 0)
-            {
-                var path = paths.Dequeue();
-                foreach (var b in blocks.Where(b => near(path[^1], b) && !path.Contains(b)))
-                {
-                    if (b.MainType == BlockType.Enemy) return Link(path.Append(b));
-                    if (b.MainType == BlockType.Attack && path.Count < 5) paths.Enqueue(path.Append(b).ToList());
-                }
-            }
-            var step = blocks.Where(b => near(player, b) && b != player && (b.MainType == BlockType.Coin || b.MainType == BlockType.Potion || b.MainType == BlockType.Defense || b.MainType == BlockType.Attack))
-                .OrderBy(b => b.BattlePosY).First();
-            return Link(new[] { player, step });
-        }
-
-        static string Link(IEnumerable<BaseBlock> path) => Commands.Do("link " + string.Join(" ", path.Select(b => b.BattlePosX + "," + b.BattlePosY)));
-
-        /// <summary>A run of this stage saved at the start of the given area, continued in the battle.</summary>
-        static void At(StageText stage, int area)
+        /// <summary>A new Dwarf run, in its battle.</summary>
+        static void NewRun()
         {
             Start();
             GameManager.Instance.UserInfo.HasLearned = true;
             Do("click btnStart");
             Do("click btnDwarf");
-            GameManager.Instance.PlayerInfo.Stage = stage;
-            GameManager.Instance.PlayerInfo.HasSaved = true;
-            UserData.SavePlayerInfo(GameManager.Instance.PlayerInfo);
+        }
+
+        /// <summary>A run of this stage saved at the start of the given area (as a bonfire saves it), continued.</summary>
+        static void At(StageText stage, int area, Action<PlayerInfoModel> setup = null)
+        {
+            NewRun();
+            Player.Stage = stage;
+            Player.HasSaved = true;
+            setup?.Invoke(Player);
+            UserData.SavePlayerInfo(Player);
             UserData.SaveGameStatus(new GameStatusModel { CurrentStageArea = area });
             SceneHelper.SceneLoadAsync(SceneHelper.SCENE_LoadBattle);
             Engine.Run(Commands.Settle);
         }
 
-        static string[] Buttons() => Commands.Show().Split('\n')[1].Substring("buttons: ".Length).Split(", ");
+        /// <summary>Links the player to an enemy through attack blocks, else one step onto a plain block.</summary>
+        static void Step()
+        {
+            var board = Find<BattleBlockManager>();
+            var blocks = board.Blocks.Where(b => b != null).ToList();
+            bool near(BaseBlock a, BaseBlock b) => a != b && Math.Max(Math.Abs(a.BattlePosX - b.BattlePosX), Math.Abs(a.BattlePosY - b.BattlePosY)) <= 1;
+            var paths = new Queue<List<BaseBlock>>(new[] { new List<BaseBlock> { board.CurrentPlayer } });
+            while (paths.Count > 0)
+            {
+                var path = paths.Dequeue();
+                foreach (var b in blocks.Where(b => near(path[^1], b) && !path.Contains(b)))
+                {
+                    if (b.MainType == BlockType.Enemy) { Link(path.Append(b)); return; }
+                    if (b.MainType == BlockType.Attack && path.Count < 5) paths.Enqueue(path.Append(b).ToList());
+                }
+            }
+            Link(new[] { board.CurrentPlayer, blocks.First(b => near(board.CurrentPlayer, b) && b.MainType is BlockType.Coin or BlockType.Defense or BlockType.Attack) });
+        }
 
-        /// <summary>Links until the battle ends (a dialog's button shows), the player hitting hard and kept alive.</summary>
+        static void Link(IEnumerable<BaseBlock> path) => Do("link " + string.Join(" ", path.Select(b => b.BattlePosX + "," + b.BattlePosY)));
+
+        /// <summary>Fights until the battle's end shows a button: the player hits hard and is kept alive.</summary>
         static void Fight()
         {
-            for (var i = 0; i < 40 && !Buttons().Intersect(new[] { "btn", "btnskip" }).Any(); i++)
+            for (var i = 0; i < 30 && !Buttons().Intersect(new[] { "btn", "btnskip" }).Any(); i++)
             {
-                GameManager.Instance.PlayerInfo.Damage = 999;
-                GameManager.Instance.PlayerInfo.SetHpCurrent(GameManager.Instance.PlayerInfo.HpMax);
+                Player.Damage = 999;
+                Player.SetHpCurrent(Player.HpMax);
                 Step();
             }
         }
 
         [Fact]
-        public void Explore2()
+        public void StageWinGivesTheRewardsAndStartsTheNextStage()
         {
             At(StageText.CurseCave, 6);
             Fight();
-            output.WriteLine(Commands.Show());
-            foreach (var c in new[] { "click btn", "click btn", "show", "click BtnHpUp", "click BtnCoinUp", "show", "wait 5", "show" })
-                output.WriteLine("> " + c + "\n" + Do(c));
-            output.WriteLine(GameManager.Instance.PlayerInfo.Stage + " " + string.Join(",", GameManager.Instance.PlayerInfo.EpicBlocks.Select(b => b.BlockID)));
-            output.WriteLine(string.Join("\n", Engine.Errors));
+            Assert.Contains("btnskip", Buttons());
+            var coin = Player.Coin;
+            Do("click btn");   // picks the first of the three epic blocks
+            var picked = Find<StageRewardManager>().GetComponentsInChildren<BlockRewardSlotManager>().First(s => s.transform.localScale.y > 0).BlockID;
+            Do("click btn");   // places it in the empty epic slot
+            Do("click BtnHpUp");
+            Do("click BtnCoinUp");
+
+            Assert.Equal("BattleScene", Engine.CurrentScene);
+            var stage = Find<BattleRoundManager>().CurrentStage;
+            Assert.Equal(2, stage.Level);
+            var saved = UserData.LoadPlayer();
+            foreach (var player in new[] { Player, saved })
+            {
+                Assert.Equal(stage.StageName, player.Stage);
+                Assert.Equal(new[] { picked }, player.EpicBlocks.Select(b => b.BlockID));
+                Assert.Equal(85, player.HpMax);
+                Assert.Equal(coin + 25, player.Coin);
+                Assert.Equal(1, player.BossKill);
+            }
+            Assert.True(GameManager.Instance.UserInfo.HasRunningGame);
+            Assert.Empty(Engine.Errors);
         }
 
         [Fact]
-        public void Explore()
+        public void GameWinCreditsTheDoubledScoreAndEndsTheRun()
         {
-            Start();
-            GameManager.Instance.UserInfo.HasLearned = true;
-            Do("click btnStart");
-            Do("click btnDwarf");
-            for (var i = 0; i < 200 && Engine.CurrentScene == "BattleScene" && Board?.CurrentPlayer != null; i++)
-            {
-                GameManager.Instance.PlayerInfo.Damage = 999;
-                GameManager.Instance.PlayerInfo.SetHpCurrent(GameManager.Instance.PlayerInfo.HpMax);
-                var r = Step();
-                var round = Engine.Live().Select(g => g.GetComponent<BattleRoundManager>()).FirstOrDefault(c => c != null);
-                output.WriteLine($"{i}: {r.Trim()} area {round?.CurrentAreaIndex} kills {round?.Kill} buttons " + Commands.Show().Split('\n')[1]);
-                if (Engine.Errors.Count > 0) break;
-            }
-            output.WriteLine(Commands.Show());
-            output.WriteLine(string.Join("\n", Engine.Errors));
+            At(StageText.ToxicLair, 7);
+            Fight();
+            var rows = Texts("scorenum").Select(int.Parse).ToList();
+            Assert.Equal(rows[^1], 2 * rows[^2]);
+            Assert.Equal(rows[^1], UserData.GetUser().Coin);
+            Assert.False(UserData.GetUser().HasRunningGame);
+
+            Do("click btn");
+            Assert.Equal("MainMenu", Engine.CurrentScene);
+            Assert.DoesNotContain("btnContinue", Buttons());
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void LossAtNoHpSavesTheCoinsAndEndsTheRun()
+        {
+            NewRun();
+            Player.Coin = 6;
+            Player.SetHpCurrent(0);
+            Step();
+            Assert.Equal(new[] { "6", "6" }, Texts("scorenum"));
+            Assert.Equal(6, UserData.GetUser().Coin);
+            Assert.False(UserData.GetUser().HasRunningGame);
+
+            Do("click btn");
+            Assert.Equal("MainMenu", Engine.CurrentScene);
+            Assert.DoesNotContain("btnContinue", Buttons());
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void QuitKeepsTheRunAndContinueResumesIt()
+        {
+            NewRun();
+            Do("click Button");
+            Do("click btnQuit");
+            Do("click btnYes");
+            Assert.Equal("MainMenu", Engine.CurrentScene);
+            Assert.True(UserData.GetUser().HasRunningGame);
+
+            GameManager.Instance.PlayerInfo = null;
+            Do("click btnContinue");
+            Assert.Equal("BattleScene", Engine.CurrentScene);
+            Assert.Equal(StageText.CurseCave, Player.Stage);
+            Assert.Equal(48, Find<BattleBlockManager>().Blocks.Count);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void AbandonAfterYesLosesTheRun()
+        {
+            NewRun();
+            Do("click Button");
+            Do("click btnAbandon");
+            Do("click btnNo");
+            Assert.DoesNotContain("btn", Buttons());
+            Do("click btnAbandon");
+            Do("click btnYes");
+            Assert.Contains("btn", Buttons());
+            Assert.False(UserData.GetUser().HasRunningGame);
+
+            Do("click btn");
+            Assert.Equal("MainMenu", Engine.CurrentScene);
+            Assert.DoesNotContain("btnContinue", Buttons());
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Theory]
+        [InlineData("showEquipedBlockButton", "btnclose", "title")]
+        [InlineData("btnPlayerInfo", "btnClose", "lvText")]
+        [InlineData("Button", "BtnClose", "quitMessage")]
+        public void APanelPausesTheBattleUntilClosed(string open, string close, string shown)
+        {
+            NewRun();
+            var battle = Find<BattleManager>();
+            Do("click " + open);
+            Assert.Equal(BattleManager.Step.Pause, battle.CurrentStep);
+            Assert.NotEmpty(Engine.Live().Where(g => g.name == shown && g.activeInHierarchy));
+            Do("click " + close);
+            Assert.Equal(BattleManager.Step.PlayerLink, battle.CurrentStep);
+            Assert.DoesNotContain(close, Buttons());
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void BuffPanelsListThePlayersAndABlocksBuffs()
+        {
+            At(StageText.CurseCave, 0, player => { player.AddBlock("4-5"); player.RarePercent = 100; });
+            var fury = Find<BattleBlockManager>().Blocks.First(b => b is FuryPotionManager && Math.Abs(b.BattlePosX) <= 1 && b.BattlePosY <= 1);
+            Link(new[] { Find<BattleBlockManager>().CurrentPlayer, fury });
+            Do("click showBuffButton");
+            Assert.Single(Texts("DescText"), d => d.Length > 0);
+            Do("click btnclose");
+
+            // A one-second hold on a block shows it, with its buffs.
+            var board = Find<BattleBlockManager>();
+            var block = board.Blocks.First(b => b.MainType == BlockType.Coin);
+            var buff = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefab/Buff/b-1")).GetComponent<BuffBase>();
+            buff.Init(0, board.Blocks, block, 2);
+            block.AddBuff(buff);
+            var controller = Engine.Live().Select(g => g.GetComponent<BattleControllerScript>()).First(c => c != null && c.Parent == block);
+            Input.mousePosition = Camera.main.WorldToScreenPoint(controller.transform.position);
+            Input.Touches.Add(new Touch { phase = TouchPhase.Stationary, position = Input.mousePosition });
+            Engine.Run(1.2f);
+            Input.Touches.Clear();
+            Engine.Run(1);
+            Assert.Equal(new[] { block.BlockName }, Texts("nameText"));
+            Assert.Equal(2, Texts("RoundText").Count);
+            Do("click btnClose");
+            Assert.Empty(Texts("nameText"));
+            Assert.Equal(BattleManager.Step.PlayerLink, Find<BattleManager>().CurrentStep);
+            Assert.Empty(Engine.Errors);
         }
     }
 }

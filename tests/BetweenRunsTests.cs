@@ -17,7 +17,6 @@ namespace Game.Tests
     /// language, music, rewarded ads, and the components the scenes carry.</summary>
     public class BetweenRunsTests : GameTest
     {
-        public BetweenRunsTests() => Global.BuildingList = null;
 
         static UserInfoModel Profile(int coin = 0, int woodHouse = 0)
         {

@@ -86,6 +86,8 @@ namespace Game.Tests
                 if (line.StartsWith("event ")) line = PlaceEvent(line.Substring(6));
                 if (line.StartsWith("tap ")) { TapSlot(int.Parse(line.Substring(4))); continue; }
                 if (line == "player") { var p = GameManager.Instance.PlayerInfo; output.WriteLine(string.Join(",", p.NormalBlocks.Select(b => b.BlockID + ":" + b.BlockLv)) + " | " + string.Join(",", p.RareBlocks.Select(b => b.BlockID)) + " | " + string.Join(",", p.EpicBlocks.Select(b => b.BlockID)) + " board " + string.Join(",", Board.NormalBlockPrefabs.Select(b => b.BlockID))); continue; }
+                if (line.StartsWith("coin ")) { GameManager.Instance.PlayerInfo.Coin = int.Parse(line.Substring(5)); continue; }
+                if (line.StartsWith("building ")) { var a = line.Split(' '); GameManager.Instance.UserInfo.BuildingList[System.Enum.Parse<BuildingType>(a[1])] = int.Parse(a[2]); continue; }
                 if (line == "learned") { GameManager.Instance.UserInfo.HasLearned = true; continue; }
                 if (line == "attack") line = PathTo<AttackBaseBlock, EnemyBaseBlock>();
                 var bm = Board?.GetComponent<BattleManager>();

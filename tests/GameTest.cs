@@ -29,6 +29,7 @@ namespace Game.Tests
             if (Directory.Exists(Saves)) Directory.Delete(Saves, true);
             GameManager.Instance.UserInfo = null;
             GameManager.Instance.PlayerInfo = null;
+            Assets.Script.Common.Global.BuildingList = null;
             UnityEngine.Random.InitState(7);
         }
 

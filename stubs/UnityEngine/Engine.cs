@@ -237,10 +237,10 @@ namespace UnityEngine.StandIn
             EndOfFrame();
         }
 
-        /// <summary>Forgets every object, coroutine and plug-in state (between tests).</summary>
+        /// <summary>Destroys every object and forgets coroutines and plug-in state (between tests).</summary>
         public static void Reset()
         {
-            foreach (var go in objects.ToList()) go.destroyed = true;
+            foreach (var go in objects.Where(g => g.transform.parent is null).ToList()) DestroyNow(go);
             objects.Clear(); coroutines.Clear(); doomed.Clear();
             pendingScene = null; CurrentScene = null; deferred = null;
             Errors.Clear();

@@ -71,7 +71,9 @@ namespace Host
             foreach (var block in points)
             {
                 var screen = Camera.main.WorldToScreenPoint(ControllerOf(block).position);
-                Touch(phase, screen, 3);
+                // The first cell is held a little over a second: on a block that starts no link,
+                // that is the hold that opens its info.
+                Touch(phase, screen, phase == TouchPhase.Began ? 72 : 3);
                 phase = TouchPhase.Moved;
             }
             Touch(TouchPhase.Ended, Input.mousePosition, 1);

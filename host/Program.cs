@@ -1,7 +1,8 @@
 // The host: plays Unity's part. It builds each scene of the game in code, runs the frame loop on the
 // simulated clock and reads commands, one a line, from standard input:
 //   click NAME        clicks the active button whose object is NAME
-//   link X,Y X,Y ...  a touch that goes down on the first board cell, moves over the others, and lifts
+//   link X,Y X,Y ...  a touch that goes down on the first board cell (held a little over a second),
+//                     moves over the others, and lifts
 //   wait SECONDS      runs the game for that long
 //   show              prints the active buttons, the texts and the board
 //   quit

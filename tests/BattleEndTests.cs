@@ -59,7 +59,7 @@ namespace Game.Tests
                     if (b.MainType == BlockType.Attack && path.Count < 5) paths.Enqueue(path.Append(b).ToList());
                 }
             }
-            Link(new[] { board.CurrentPlayer, blocks.First(b => near(board.CurrentPlayer, b) && b.MainType is BlockType.Coin or BlockType.Defense or BlockType.Attack) });
+            Link(new[] { board.CurrentPlayer, blocks.First(b => near(board.CurrentPlayer, b) && b.MainType is BlockType.Coin or BlockType.Defense or BlockType.Attack or BlockType.Potion) });
         }
 
         static void Link(IEnumerable<BaseBlock> path) => Do("link " + string.Join(" ", path.Select(b => b.BattlePosX + "," + b.BattlePosY)));
@@ -67,24 +67,28 @@ namespace Game.Tests
         /// <summary>Fights until the battle's end shows a button: the player hits hard and is kept alive.</summary>
         static void Fight()
         {
-            for (var i = 0; i < 30 && !Buttons().Intersect(new[] { "btn", "btnskip" }).Any(); i++)
+            for (var i = 0; i < 60 && !Buttons().Intersect(new[] { "btn", "btnskip" }).Any(); i++)
             {
                 Player.Damage = 999;
+                Player.HpMax = 999;
                 Player.SetHpCurrent(Player.HpMax);
                 Step();
             }
         }
 
-        [Fact]
-        public void StageWinGivesTheRewardsAndStartsTheNextStage()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void StageWinGivesTheRewardsAndStartsTheNextStage(bool epicSlotTaken)
         {
-            At(StageText.CurseCave, 6);
+            At(StageText.CurseCave, 6, player => { if (epicSlotTaken) player.AddBlock("2-14"); });
             Fight();
             Assert.Contains("btnskip", Buttons());
-            var coin = Player.Coin;
+            int coin = Player.Coin, hp = Player.HpMax;
             Do("click btn");   // picks the first of the three epic blocks
-            var picked = Find<StageRewardManager>().GetComponentsInChildren<BlockRewardSlotManager>().First(s => s.transform.localScale.y > 0).BlockID;
-            Do("click btn");   // places it in the empty epic slot
+            var picked = Find<StageRewardManager>().GetComponentsInChildren<BlockRewardSlotManager>()
+                .Single(s => s.transform.parent.name == "SelectionContainer" && s.transform.localScale.y > 0).BlockID;
+            Do("click btn");   // places it in the epic slot, or replaces the epic block there
             Do("click BtnHpUp");
             Do("click BtnCoinUp");
 
@@ -96,7 +100,7 @@ namespace Game.Tests
             {
                 Assert.Equal(stage.StageName, player.Stage);
                 Assert.Equal(new[] { picked }, player.EpicBlocks.Select(b => b.BlockID));
-                Assert.Equal(85, player.HpMax);
+                Assert.Equal(hp + 5, player.HpMax);
                 Assert.Equal(coin + 25, player.Coin);
                 Assert.Equal(1, player.BossKill);
             }
@@ -126,11 +130,13 @@ namespace Game.Tests
             NewRun();
             Player.Coin = 6;
             Player.SetHpCurrent(0);
-            Step();
+            var board = Find<BattleBlockManager>();
+            Link(new[] { board.CurrentPlayer, board.Blocks.First(b => b.MainType == BlockType.Defense && b.BattlePosX <= 1 && b.BattlePosY <= 1) });
             Assert.Equal(new[] { "6", "6" }, Texts("scorenum"));
             Assert.Equal(6, UserData.GetUser().Coin);
             Assert.False(UserData.GetUser().HasRunningGame);
 
+            Do("wait 1");
             Do("click btn");
             Assert.Equal("MainMenu", Engine.CurrentScene);
             Assert.DoesNotContain("btnContinue", Buttons());
@@ -184,7 +190,7 @@ namespace Game.Tests
             var battle = Find<BattleManager>();
             Do("click " + open);
             Assert.Equal(BattleManager.Step.Pause, battle.CurrentStep);
-            Assert.NotEmpty(Engine.Live().Where(g => g.name == shown && g.activeInHierarchy));
+            Assert.Contains(Engine.Live(), g => g.name == shown && g.activeInHierarchy);
             Do("click " + close);
             Assert.Equal(BattleManager.Step.PlayerLink, battle.CurrentStep);
             Assert.DoesNotContain(close, Buttons());
@@ -214,7 +220,7 @@ namespace Game.Tests
             Input.Touches.Clear();
             Engine.Run(1);
             Assert.Equal(new[] { block.BlockName }, Texts("nameText"));
-            Assert.Equal(2, Texts("RoundText").Count);
+            Assert.Equal(new[] { "2" }, Texts("RoundText"));
             Do("click btnClose");
             Assert.Empty(Texts("nameText"));
             Assert.Equal(BattleManager.Step.PlayerLink, Find<BattleManager>().CurrentStep);

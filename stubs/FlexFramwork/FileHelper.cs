@@ -30,8 +30,8 @@ namespace FlexFramwork.Libary
             File.WriteAllText(path, ToJson(data));
         }
 
-        public static string ToJson(object data) => Write(data, data.GetType(), 0).ToJsonString(options);
-        public static object FromJson(string json, Type type) =>
+        static string ToJson(object data) => Write(data, data.GetType(), 0).ToJsonString(options);
+        static object FromJson(string json, Type type) =>
             Read(JsonNode.Parse(json) ?? throw new JsonException("The file holds no object."), type, 0);
 
         // JsonUtility keeps the serialized fields of plain types; .NET types other than lists and arrays (Dictionary, HashSet, object...) are skipped.

@@ -21,9 +21,7 @@ namespace UnityEngine.Advertisements
         static ShowResult? next;
         static string nextPlacement;
 
-        static Advertisement() => Engine.OnReset += () => { listeners.Clear(); next = null; nextPlacement = null; isInitialized = false; };
-
-        public static bool isInitialized { get; private set; }
+        static Advertisement() => Engine.OnReset += () => { listeners.Clear(); next = null; nextPlacement = null; };
 
         /// <summary>Test hook: makes the next ad ready (for this placement, or any when null) and tells the listeners
         /// it is ready; showing it calls OnUnityAdsDidStart, then OnUnityAdsDidFinish with this result.</summary>
@@ -36,12 +34,10 @@ namespace UnityEngine.Advertisements
 
         public static void Initialize(string gameId, bool testMode)
         {
-            isInitialized = true;
             if (next != null && nextPlacement != null) Tell(l => l.OnUnityAdsReady(nextPlacement));
         }
 
         public static void AddListener(IUnityAdsListener listener) { if (!listeners.Contains(listener)) listeners.Add(listener); }
-        public static void RemoveListener(IUnityAdsListener listener) => listeners.Remove(listener);
         public static bool IsReady(string placementId) => next != null && (nextPlacement == null || nextPlacement == placementId);
 
         public static void Show(string placementId)

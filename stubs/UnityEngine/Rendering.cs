@@ -19,7 +19,6 @@ namespace UnityEngine
             mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale;
         }
         public void SetFloat(int nameID, float value) => floats[nameID] = value;
-        public float GetFloat(int nameID) => floats.TryGetValue(nameID, out var v) ? v : 0;
     }
 
     public sealed class Shader : Object

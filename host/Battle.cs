@@ -47,13 +47,15 @@ namespace Host
                 Child(text, "inps", typeof(ParticleSystem));
                 Child(text, "outps", typeof(ParticleSystem));
             })), typeof(BigEffectTextScript), typeof(AudioSource)));
-            Set(ui, "Mask", Prefab("Mask", typeof(SpriteRenderer)));
+            var mask = Prefab("Mask", typeof(SpriteRenderer));
+            Set(ui, "Mask", mask);
             Set(ui, "expShowPrefab", Prefab("ExpShow", show => Child(show, "Text", typeof(Text))));
             Set(ui, "extraCoin", Prefab("ExtraCoin"));
             Set(ui, "healOnShield", Prefab("HealOnShield"));
 
-            Dialogs(root);
-            Events(root);
+            var slot = Slot();
+            Dialogs(root, slot, mask);
+            Events(root, slot, mask);
 
             var blocks = root.GetComponent<BattleBlockManager>();
             Set(blocks, "RewardChestPrefab", Resources.Load<GameObject>("Prefab/Event/RewardChest")?.GetComponent<EventBaseBlock>());

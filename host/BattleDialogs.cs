@@ -7,7 +7,15 @@ namespace Host
 {
     public static partial class Battle
     {
-        static void Dialogs(GameObject root)
+        /// <summary>The block card of the reward, equipped-blocks and blacksmith screens.</summary>
+        static GameObject Slot() => Prefab("Slot", card =>
+        {
+            var btn = Child(card, "btn", typeof(Button), typeof(Image));
+            Set(card.GetComponent<BlockRewardSlotManager>(), "btn", btn.GetComponent<Button>());
+            Set(card.GetComponent<BlockRewardSlotManager>(), "btnText", Child(btn, "btnText", typeof(Text)).GetComponent<Text>());
+        }, typeof(BlockRewardSlotManager));
+
+        static void Dialogs(GameObject root, GameObject slot, GameObject mask)
         {
             Set(root.GetComponent<BattleManager>(), "Result", Prefab("Result", result =>
             {
@@ -25,15 +33,8 @@ namespace Host
                     typeof(YomobScript)).GetComponent<YomobScript>());
             }, typeof(BattleResultManager)).GetComponent<BattleResultManager>());
 
-            // The block card of the reward, equipped-blocks and blacksmith screens; the buff row of the buff panels.
-            var slot = Prefab("Slot", card =>
-            {
-                var btn = Child(card, "btn", typeof(Button), typeof(Image));
-                Set(card.GetComponent<BlockRewardSlotManager>(), "btn", btn.GetComponent<Button>());
-                Set(card.GetComponent<BlockRewardSlotManager>(), "btnText", Child(btn, "btnText", typeof(Text)).GetComponent<Text>());
-            }, typeof(BlockRewardSlotManager));
+            // The buff row of the buff panels.
             var buffRow = Prefab("BuffRow", typeof(ShowBuffSlotScript), typeof(Image));
-            var mask = Prefab("Mask", typeof(SpriteRenderer));
 
             var events = root.GetComponent<BattleEventManager>();
             Set(events, "WinRewardResultPrefab", Prefab("StageReward", reward => Set(reward.GetComponent<StageRewardManager>(), "SlotPrefab", slot),

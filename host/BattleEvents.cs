@@ -7,13 +7,11 @@ namespace Host
 {
     public static partial class Battle
     {
-        static void Events(GameObject root)
+        static void Events(GameObject root, GameObject slot, GameObject mask)
         {
             var events = root.GetComponent<BattleEventManager>();
-            Set(events, "Mask", Prefab("Mask", typeof(SpriteRenderer)));
-            Set(events, "Mask2", Prefab("Mask2", typeof(SpriteRenderer)));
-            var slot = Prefab("Slot", s => Set(s.GetComponent<BlockRewardSlotManager>(), "btn", Child(s, "btn", typeof(Button), typeof(Image)).GetComponent<Button>()),
-                typeof(BlockRewardSlotManager));
+            Set(events, "Mask", mask);
+            Set(events, "Mask2", mask);
             Set(events, "RewardDialogPrefab", Prefab("RewardDialog", d => Set(d.GetComponent<BlockRewardManager>(), "SlotPrefab", slot), typeof(BlockRewardManager)));
             Set(events, "BonfireDialogPrefab", Prefab("BonfireDialog", typeof(BonfireEventManager)));
             var detail = Prefab("UpgradeDetail", d => Set(d.GetComponent<BlacksmithDetailManager>(), "slotprefab", slot), typeof(BlacksmithDetailManager));

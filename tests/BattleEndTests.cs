@@ -65,11 +65,11 @@ namespace Game.Tests
         static void Link(IEnumerable<BaseBlock> path) => Do("link " + string.Join(" ", path.Select(b => b.BattlePosX + "," + b.BattlePosY)));
 
         /// <summary>Fights until the battle's end shows a button: the player hits hard and is kept alive.</summary>
-        static void Fight()
+        static void Fight(int damage = 999)
         {
             for (var i = 0; i < 60 && !Buttons().Intersect(new[] { "btn", "btnskip" }).Any(); i++)
             {
-                Player.Damage = 999;
+                Player.Damage = damage;
                 Player.HpMax = 999;
                 Player.SetHpCurrent(Player.HpMax);
                 Step();
@@ -111,8 +111,8 @@ namespace Game.Tests
         [Fact]
         public void GameWinCreditsTheDoubledScoreAndEndsTheRun()
         {
-            At(StageText.ToxicLair, 7);
-            Fight();
+            At(StageText.AbandonMine, 6);
+            Fight(29);
             var rows = Texts("scorenum").Select(int.Parse).ToList();
             Assert.Equal(rows[^1], 2 * rows[^2]);
             Assert.Equal(rows[^1], UserData.GetUser().Coin);

@@ -60,7 +60,7 @@ namespace UnityEngine
 
     public sealed class LineRenderer : Renderer
     {
-        Vector3[] positions = new Vector3[0];
+        Vector3[] positions = { Vector3.zero, Vector3.forward };
         public float startWidth = 1, endWidth = 1;
         public int positionCount { get => positions.Length; set => Array.Resize(ref positions, Math.Max(0, value)); }
         public void SetPosition(int index, Vector3 position)

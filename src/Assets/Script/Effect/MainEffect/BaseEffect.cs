@@ -95,21 +95,7 @@ namespace Assets.Script.Effect.MainEffect
         /// <summary>
         /// The effect's own AudioSource, added on first use when the object has none.
         /// </summary>
-        protected AudioSource Audio
-        {
-            get
-            {
-                if (audioSource == null)
-                {
-                    audioSource = GetComponent<AudioSource>();
-                    if (audioSource == null)
-                    {
-                        audioSource = gameObject.AddComponent<AudioSource>();
-                    }
-                }
-                return audioSource;
-            }
-        }
+        protected AudioSource Audio => audioSource != null ? audioSource : audioSource = GetComponent<AudioSource>() ?? gameObject.AddComponent<AudioSource>();
 
         /// <summary>
         /// Rest position of each sprite moved by meleeCast, taken on its first swing so repeated

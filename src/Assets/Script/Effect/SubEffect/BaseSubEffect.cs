@@ -70,21 +70,7 @@ namespace Assets.Script.Effect.SubEffect
         /// <summary>
         /// The sub-effect's own AudioSource, added on first use when the object has none.
         /// </summary>
-        protected AudioSource Audio
-        {
-            get
-            {
-                if (audioSource == null)
-                {
-                    audioSource = GetComponent<AudioSource>();
-                    if (audioSource == null)
-                    {
-                        audioSource = gameObject.AddComponent<AudioSource>();
-                    }
-                }
-                return audioSource;
-            }
-        }
+        protected AudioSource Audio => audioSource != null ? audioSource : audioSource = GetComponent<AudioSource>() ?? gameObject.AddComponent<AudioSource>();
 
         public virtual void Init(BaseBlock origin, BaseBlock target, List<BaseBlock> blocks)
         {

@@ -37,8 +37,8 @@ namespace Host
                 Child(slot, "border", typeof(SpriteRenderer));
             }, typeof(BlockSlotScript)));
             Set(ui, "EnemyWoundShow", Prefab("EnemyWound", typeof(WoundNumScript), typeof(Text)));
-            Set(ui, "BlockWoundShow", Prefab("BlockWound", typeof(blockwoundScript)));
-            Set(ui, "ObstructWoundShow", Prefab("ObstructWound", typeof(blockwoundScript)));
+            Set(ui, "BlockWoundShow", Prefab("BlockWound", typeof(blockwoundScript), typeof(CanvasGroup), typeof(AudioSource)));
+            Set(ui, "ObstructWoundShow", Prefab("ObstructWound", typeof(blockwoundScript), typeof(CanvasGroup), typeof(AudioSource)));
             Set(ui, "dodgeWoundShow", Prefab("DodgeWound", typeof(dodgewoundscript)).GetComponent<dodgewoundscript>());
             Set(ui, "resistWoundShow", Prefab("ResistWound", typeof(ResistWoundScript)).GetComponent<ResistWoundScript>());
             Set(ui, "ShockTextPrefab", Prefab("ShockText", shock => Set(shock.GetComponent<BigEffectTextScript>(), "BigText", Prefab("BigText", text =>

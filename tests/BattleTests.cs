@@ -112,5 +112,20 @@ namespace Game.Tests
             Assert.Equal(BattleManager.Step.PlayerLink, Battle.CurrentStep);
             Assert.Empty(Engine.Errors);
         }
+    
+        [Theory]
+        [InlineData("DodgeRate", 0)]
+        [InlineData("BlockRate", 4)]
+        [InlineData("ObstructRate", 1)]
+        public void AnEnemyDodgesBlocksOrObstructsThePlayersHitByItsRates(string rate, int wound)
+        {
+            NewRun();
+            var skull = Place<EnemyBaseBlock>("Prefab/Enemy/Skull", 1, 0);
+            typeof(EnemyBaseBlock).GetProperty(rate).SetValue(skull, 1f);
+            var before = skull.HpCurrent + skull.ShieldCurrent;
+            Do("link 0,0 1,0");
+            Assert.Equal(before - wound, skull.HpCurrent + skull.ShieldCurrent);
+            Assert.Empty(Engine.Errors);
+        }
     }
 }

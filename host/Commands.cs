@@ -23,7 +23,7 @@ namespace Host
             string result;
             switch (parts[0])
             {
-                case "click": result = Click(string.Join(" ", parts.Skip(1))); break;
+                case "click": result = Click(parts.ElementAtOrDefault(1), parts.Length > 2 ? int.Parse(parts[2]) : 1); break;
                 case "link": result = Link(parts.Skip(1).Select(Cell).ToArray()); break;
                 case "wait": Engine.Run(float.Parse(parts[1], CultureInfo.InvariantCulture)); result = ""; break;
                 case "show": result = Show(); break;
@@ -39,11 +39,11 @@ namespace Host
             return new Vector2Int(int.Parse(xy[0]), int.Parse(xy[1]));
         }
 
-        /// <summary>Clicks a shown, enabled, interactable button (or flips a toggle) by its object's name.</summary>
-        public static string Click(string name)
+        /// <summary>Clicks the nth (from 1) shown, enabled, interactable button (or flips the first toggle) by its object's name.</summary>
+        public static string Click(string name, int n = 1)
         {
             var shown = Engine.Live().Where(g => Shown(g) && g.name == name).ToList();
-            var button = shown.Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null && b.enabled && b.interactable);
+            var button = shown.Select(g => g.GetComponent<Button>()).Where(b => b != null && b.enabled && b.interactable).ElementAtOrDefault(n - 1);
             var toggle = shown.Select(g => g.GetComponent<Toggle>()).FirstOrDefault(t => t != null && t.enabled && t.interactable);
             if (button != null) button.onClick.Invoke();
             else if (toggle != null) toggle.isOn = !toggle.isOn;
@@ -100,7 +100,7 @@ namespace Host
             var sb = new StringBuilder();
             sb.AppendLine("scene " + Engine.CurrentScene);
             var live = Engine.Live().Where(Shown).ToList();
-            var buttons = live.Where(g => g.GetComponent<Button>() != null).Select(g => g.name).Distinct();
+            var buttons = live.Where(g => g.GetComponent<Button>() != null).Select(g => g.name);
             sb.AppendLine("buttons: " + string.Join(", ", buttons));
             var toggles = live.Select(g => g.GetComponent<Toggle>()).Where(t => t != null).Select(t => t.name + (t.isOn ? " on" : " off"));
             if (toggles.Any()) sb.AppendLine("toggles: " + string.Join(", ", toggles));

@@ -138,7 +138,7 @@ namespace Game.Tests
         [Fact]
         public void Buildings_BuildsForCoinsAndSaves_RefusesWhenShort_UnlocksTheBlacksmith()
         {
-            var user = Profile(coin: 60);
+            var user = Profile(coin: 110);
             Do("click btnStart");
             Do("click btnBuilding");
             string Names() => string.Join(",", Engine.Live().Where(g => g.name == "name").Select(g => g.GetComponent<Text>().text));
@@ -146,12 +146,15 @@ namespace Game.Tests
             Do("click Btn");
             Assert.Equal("BuildingSetScene", Engine.CurrentScene);
             Do("click BtnBuild");
-            Assert.Equal(10, user.Coin);
+            Assert.Equal(60, user.Coin);
             var saved = UserData.GetUser();
-            Assert.Equal((10, 1), (saved.Coin, saved.BuildingList[BuildingType.WoodHouse]));
+            Assert.Equal((60, 1), (saved.Coin, saved.BuildingList[BuildingType.WoodHouse]));
             Assert.Equal("not BtnBuild", Clicked("BtnBuild"));
             Do("click btnBack");
             Assert.Equal("木制小屋,营火,铁匠铺", Names());
+            Do("click Btn 2");
+            Do("click BtnBuild");
+            Assert.Equal((10, 1), (UserData.GetUser().Coin, UserData.GetUser().BuildingList[BuildingType.Bonfire]));
             Assert.Empty(Engine.Errors);
         }
 

@@ -154,7 +154,8 @@ namespace Game.Tests
             Assert.Equal("木制小屋,营火,铁匠铺", Names());
             Do("click Btn 2");
             Do("click BtnBuild");
-            Assert.Equal((10, 1), (UserData.GetUser().Coin, UserData.GetUser().BuildingList[BuildingType.Bonfire]));
+            saved = UserData.GetUser();
+            Assert.Equal((10, 1), (saved.Coin, saved.BuildingList[BuildingType.Bonfire]));
             Assert.Empty(Engine.Errors);
         }
 

@@ -454,9 +454,6 @@ namespace Assets.Script.Block.Base
                 ShieldMax += LvList[Lv - 1].ShieldIncrease;
                 ShieldCurrent += LvList[Lv - 1].ShieldIncrease;
 
-                HpMax += LvList[Lv - 1].HpIncrease;
-                HpCurrent += LvList[Lv - 1].HpIncrease;
-
                 Damage += LvList[Lv - 1].DamageIncrease;
 
                 Lv++;
@@ -634,6 +631,7 @@ namespace Assets.Script.Block.Base
             if (Dead)
             {
                 freezeAll();
+                return;
             }
 
             ActiveRound++;

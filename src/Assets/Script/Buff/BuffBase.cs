@@ -402,6 +402,12 @@ namespace Assets.Script.Buff
                 return 0f;
             }
 
+            // A buff already ended by WaitOver is only destroyed here, since Over has run.
+            if (IsWaitOver)
+            {
+                DestorySelf();
+                return PrepareTime + OverTime + delay;
+            }
             // The round is counted down before the checks, so a 1-round buff triggers and expires
             // in the same call.
             if (!Forever)
@@ -410,6 +416,7 @@ namespace Assets.Script.Buff
             float totaltime = delay;
 
             var willActive = CheckActive();
+            var expiring = this.CurrentRound <= 0;
             var originscale = this.transform.localScale.x;
             if (willActive)
             {
@@ -420,23 +427,20 @@ namespace Assets.Script.Buff
                     {
                         Active();
                         LeanTween.scale(this.gameObject, new Vector3(originscale, originscale), PrepareTime);
+                        if (expiring)
+                            BuffOver(-PrepareTime);
                     })
                     .setDelay(delay);
 
 
             }
 
-            // A buff already ended by WaitOver is only destroyed here, since Over has run.
-            if (IsWaitOver)
-            {
-                DestorySelf();
-                return PrepareTime + OverTime + delay;
-            }
-            // Expiry starts the exit animation but still lets a pending trigger run first.
+            // On expiry a pending trigger runs first and ends the buff after it; otherwise it ends now.
             if (this.CurrentRound <= 0)
             {//过期
                 roundtext.text = "0";
-                BuffOver(delay);
+                if (!willActive)
+                    BuffOver(delay);
                 return PrepareTime + OverTime + delay;
             }
             else

@@ -49,12 +49,12 @@ namespace Assets.Script.Data.Building
         protected abstract List<BuildingLevel> LoadLevel();
 
         /// <summary>
-        /// The entry for the next upgrade has Level equal to the current level, e.g. a level 0
+        /// The entry for the next upgrade has Level one above the current level, e.g. a level 0
         /// building uses the Level 1 cost; at max level none is found and false is returned.
         /// </summary>
         public virtual bool CheckNextLevel()
         {
-            var nextLevel = LevelList.Find((t) => t.Level == Level);
+            var nextLevel = LevelList.Find((t) => t.Level == Level + 1);
             if (nextLevel == null)
             {
                 return false;

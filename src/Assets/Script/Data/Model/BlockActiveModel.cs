@@ -267,6 +267,7 @@ namespace Assets.Script.Data.Model
                     if (item.SourceQuality > sameSubEffect.SourceQuality)
                     {
                         sameSubEffect.Param = item.Param;
+                        sameSubEffect.SourceQuality = item.SourceQuality;
                     }
                 }
             }

@@ -53,6 +53,8 @@ public class BatChargeEffectScript : BaseEffect {
 
             AudioHelper.PlayOneShot(Audio, impactClip, 1f);
 
+            RunWound();
+
         }).setDelay(PrepareTime);//來割你
 
         // moveSpline treats the first and last points as control handles. The real route runs from

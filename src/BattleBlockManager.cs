@@ -86,14 +86,17 @@ public class BattleBlockManager : MonoBehaviour
         NormalBlockPrefabs = GameManager.Instance.PlayerInfo.NormalBlocks;
         RareBlockPrefabs = GameManager.Instance.PlayerInfo.RareBlocks;
         EpicBlockPrefabs = GameManager.Instance.PlayerInfo.EpicBlocks;
-        // The bands are only rebuilt when the matching list is non-empty. An earlier band stays in
-        // place if its list later becomes empty, so the Count checks in the rolls are what keep an
-        // empty list from being indexed.
+        // A band is set only when the matching list is non-empty and is cleared otherwise, so a
+        // roll never lands in the band of an empty list.
         if (EpicBlockPrefabs.Count > 0)
         {
             // Epic owns rolls 1..EpicPercent on a 1..100 roll. It is only set when epic prefabs
             // exist, so the epic branch cannot index an empty list.
             EpicPercent = new Vector2Int(1, GameManager.Instance.PlayerInfo.EpicPercent);
+        }
+        else
+        {
+            EpicPercent = Vector2Int.zero;
         }
         if (RareBlockPrefabs.Count > 0)
         {
@@ -101,6 +104,10 @@ public class BattleBlockManager : MonoBehaviour
             // RarePercent 15, Epic is rolls 1..5 and Rare is 6..20. If there are no epic prefabs,
             // EpicPercent.y stays 0 and Rare starts at 1.
             RarePercent = new Vector2Int(EpicPercent.y + 1, EpicPercent.y + GameManager.Instance.PlayerInfo.RarePercent);
+        }
+        else
+        {
+            RarePercent = Vector2Int.zero;
         }
         battleManager.SetBlockCollection(NormalBlockPrefabs, RareBlockPrefabs, EpicBlockPrefabs, PlayerClass.Dwarf);
     }
@@ -551,7 +558,7 @@ public class BattleBlockManager : MonoBehaviour
 
                 // emptycount tracks the next free row from the bottom and skips the player's row.
                 // After this loop, the rows still marked 0 are the top gaps to spawn into.
-                if (filledcheck[emptycount] == 1)
+                while (filledcheck[emptycount] == 1)
                 {
                     emptycount++;
                 }

@@ -62,6 +62,8 @@ public class BattleControllerManager : MonoBehaviour
     {
         // Release is checked in Update so a single-frame touch-up is not missed between physics
         // steps. OnLinkOver receives null because no tile is involved.
+        if (ControlHelper.TouchUp())
+            lastColl = null;
         if (ControlHelper.TouchUp() && CurrentOperate == OperateStatus.Linking)
         {
             CurrentOperate = OperateStatus.Standby;

@@ -159,9 +159,10 @@ public class BattleReadyScript : MonoBehaviour
 
             // Added only once because Init returns early after the first call; ChangeBlock later
             // swaps this handler out with RemoveAllListeners.
+            var blockLv = tempBlocks[i].BlockLv;
             BlockButtons[i].onClick.AddListener(() =>
             {
-                BlockShow(block.ID, block, 0);
+                BlockShow(block.ID, block, blockLv);
             }
             );
         }

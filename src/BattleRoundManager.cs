@@ -131,11 +131,14 @@ public class BattleRoundManager : MonoBehaviour
         }
         if (CurrentArea.CheckAreaOver())
         {
+            if (CurrentAreaIndex + 1 >= CurrentStage.Areas.Count)
+            {
+                return;
+            }
             Destroy(CurrentArea.gameObject);
             CurrentArea = null;
             CurrentAreaIndex++;
-            // When the finished area is the last one, CurrentAreaIndex now equals Areas.Count and
-            // this index is out of range.
+            // The last area is kept in place, so CurrentAreaIndex stays below Areas.Count here.
             CurrentArea = Instantiate(CurrentStage.Areas[CurrentAreaIndex]).GetComponent<SingleAreaStorage>();
             CurrentArea.Init(0, 0, 0, 0, 0, 0);
             UpdateLevelLog();

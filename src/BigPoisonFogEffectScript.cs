@@ -69,7 +69,7 @@ public class BigPoisonFogEffectScript : BaseEffect {
 
         // Delayed by PrepareTime plus EffectTime, so it starts after the growth and hold. It takes
         // the sizes from full down to 0 before the systems stop.
-        LeanTween.value(100f, 0f, AfterTime).setOnUpdate((float val) => {
+        LeanTween.value(0f, 100f, AfterTime).setOnUpdate((float val) => {
 
             cloudPSMain.startSize = new ParticleSystem.MinMaxCurve(3f - 0.03f * val, 6f - 0.06f * val);
 

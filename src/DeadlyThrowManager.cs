@@ -47,8 +47,7 @@ public class DeadlyThrowManager : AttackBaseBlock
         LinkFinishMove = true;
         LinkFinishMax = 1;
         LinkRange = 3;
-        // The handlers are added at init and never removed in this class, so they stay hooked to
-        // the static events.
+        // The handlers are added at init and removed when this block is destroyed.
         Battle_Manager.OnLinkChange += Battle_Manager_OnLinkChange;
         Battle_Manager.OnLinkOver += Battle_Manager_OnLinkOver;
     }
@@ -198,6 +197,12 @@ public class DeadlyThrowManager : AttackBaseBlock
     protected override void SetUpgrade()
     {
         UpgradeList.Add(new UpgradeModel { UpgradeNum = 1 });
+    }
+
+    void OnDestroy()
+    {
+        Battle_Manager.OnLinkChange -= Battle_Manager_OnLinkChange;
+        Battle_Manager.OnLinkOver -= Battle_Manager_OnLinkOver;
     }
 
     // Use this for initialization

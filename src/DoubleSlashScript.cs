@@ -37,7 +37,7 @@ public class DoubleSlashScript : Assets.Script.Effect.MainEffect.BaseEffect
             BaseBlock p = Blocks.Find(t => t.BattlePos == newpos);
             // Only nature blocks not already locked are taken; the lock claims them so no other
             // action hits them too.
-            if (p.IsNature() && p.LockFrom == string.Empty)
+            if (p != null && p.IsNature() && p.LockFrom == string.Empty)
             {
                 p.LockFrom = Origin.BlockKey;
                 effectblock.Add(p);

@@ -68,7 +68,7 @@ public class DragonFrostStoneEffectScript : Assets.Script.Effect.MainEffect.Base
             }
         }
         // If fewer nature tiles were found than TargetNum, the rest of the array stays null.
-        for (int i = 0; i < blocklist.Length; i++)
+        for (int i = 0; i < index; i++)
         {
             var block = blocklist[i];
             // Stones are staggered 0.05s apart, e.g. the fourth starts 0.15s after the first.

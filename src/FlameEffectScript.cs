@@ -197,8 +197,8 @@ public class FlameEffectScript : BaseEffect
         {
             for (int i = 1; i <= range - 1; i++)
             {
-                // xcenter and ycenter do not depend on i, so each pass adds the same centre block
-                // again and only widens the sideways spread; the list can hold duplicates.
+                // xcenter and ycenter do not depend on i, so each pass revisits the same centre block
+                // and only widens the sideways spread; blocks already listed are skipped.
                 float xcenter = Target.BattlePos.x - distx;
                 float ycenter = Target.BattlePos.y - disty;
 
@@ -209,7 +209,7 @@ public class FlameEffectScript : BaseEffect
 
                 var centerblock = Blocks.Find(t => t.BattlePos == new Vector2(xcenter, ycenter));
 
-                if (centerblock != null)
+                if (centerblock != null && !list.Contains(centerblock))
                 {
                     list.Add(centerblock);
                 }
@@ -217,12 +217,12 @@ public class FlameEffectScript : BaseEffect
                 if (distx == 0)
                 {
                     var search = Blocks.FindAll(t => Mathf.Abs(t.BattlePos.x - xcenter) <= i && t.BattlePos.y == ycenter);
-                    list.AddRange(search);
+                    list.AddRange(search.FindAll(t => !list.Contains(t)));
                 }
                 else if (disty == 0)
                 {
                     var search = Blocks.FindAll(t => Mathf.Abs(t.BattlePos.y - ycenter) <= i && t.BattlePos.x == xcenter);
-                    list.AddRange(search);
+                    list.AddRange(search.FindAll(t => !list.Contains(t)));
                 }
             }
         }

@@ -110,9 +110,9 @@ public class FullPrepareBuffScript : Assets.Script.Buff.BuffBase
 
     public override bool AddSame(Assets.Script.Buff.BuffBase same)
     {
-        if (same is ThornsBuffScript)
+        if (same is FullPrepareBuffScript)
         {
-            var sam = same as ThornsBuffScript;
+            var sam = same as FullPrepareBuffScript;
             if (sam.ActiveRound > this.CurrentRound)
             {
                 CurrentRound = sam.ActiveRound;

@@ -40,9 +40,15 @@ public class GoldSmiteManager : CoinBaseBlock
         LinkFinishMove = true;
         LinkFinishMax = 1;
         LinkRange = 3;
-        // These handlers are added on init and are not removed anywhere in this class.
+        // These handlers are added on init and removed when the tile is destroyed.
         Battle_Manager.OnLinkChange += Battle_Manager_OnLinkChange;
         Battle_Manager.OnLinkOver += Battle_Manager_OnLinkOver;
+    }
+
+    private void OnDestroy()
+    {
+        Battle_Manager.OnLinkChange -= Battle_Manager_OnLinkChange;
+        Battle_Manager.OnLinkOver -= Battle_Manager_OnLinkOver;
     }
 
     private void Battle_Manager_OnLinkOver(BaseBlock currentSelect)

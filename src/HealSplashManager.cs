@@ -55,12 +55,12 @@ public class HealSplashManager : PotionBaseBlock
         var num = heal0;
         if (CurrentUpgrade == 1)
             num = heal1;
-        effect = Instantiate(effect);
+        var instance = Instantiate(effect);
         // Receives the whole board plus the amount and duration, which must match ActiveBlock's
         // level choice.
-        effect.Init(Battle_Manager.Blocks, this, num, round);
+        instance.Init(Battle_Manager.Blocks, this, num, round);
         // The effect instance is removed after 3 seconds.
-        Destroy(effect.gameObject, 3);
+        Destroy(instance.gameObject, 3);
         blockStatus.HideBuff();
     }
     #region "方块显示文本"

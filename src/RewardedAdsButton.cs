@@ -47,6 +47,11 @@ public class RewardedAdsButton : MonoBehaviour, IUnityAdsListener
         Advertisement.Initialize(gameId, false);
     }
 
+    void OnDestroy()
+    {
+        Advertisement.RemoveListener(this);
+    }
+
     void ShowRewardedVideo()
     {
         Advertisement.Show(myPlacementId);
@@ -79,6 +84,7 @@ public class RewardedAdsButton : MonoBehaviour, IUnityAdsListener
         {
             transform.localScale = Vector3.zero;
             myButton.transform.localScale = Vector3.zero;
+            Advertisement.RemoveListener(this);
         }
         catch
         {

@@ -38,6 +38,7 @@ namespace UnityEngine.Advertisements
         }
 
         public static void AddListener(IUnityAdsListener listener) { if (!listeners.Contains(listener)) listeners.Add(listener); }
+        public static void RemoveListener(IUnityAdsListener listener) => listeners.Remove(listener);
         public static bool IsReady(string placementId) => next != null && (nextPlacement == null || nextPlacement == placementId);
 
         public static void Show(string placementId)

@@ -72,6 +72,7 @@ public class SpeechBubbleManager : MonoBehaviour
     }
 
     private float clickBlockTime = 0;
+    private Coroutine showRoutine;
     private void showSingle()
     {
         // isOperate blocks taps while a line is fading in, so a tap cannot close a line before it
@@ -84,7 +85,7 @@ public class SpeechBubbleManager : MonoBehaviour
         imageBack.rectTransform.sizeDelta = new Vector2(imageBack.rectTransform.sizeDelta.x, content.preferredHeight + 20);
         showUI();
 
-        StartCoroutine(finishShow());
+        showRoutine = StartCoroutine(finishShow());
     }
 
     private void showUI()
@@ -122,6 +123,10 @@ public class SpeechBubbleManager : MonoBehaviour
         if (!isOperate)
         {
             isOperate = true;
+            if (closeType == BubbleChangeType.Click && showRoutine != null)
+            {
+                StopCoroutine(showRoutine);
+            }
             hideUI();
             StartCoroutine(finishHide());
         }

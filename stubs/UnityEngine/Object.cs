@@ -130,6 +130,7 @@ namespace UnityEngine
             return StartCoroutine((IEnumerator)m.Invoke(this, null));
         }
         public void StopAllCoroutines() => Engine.StopCoroutines(this);
+        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public static void print(object message) => Debug.Log(message);
     }
 

@@ -77,7 +77,7 @@ public class StageRewardManager : MonoBehaviour
             if (key == 3) break;
         }
         // Builds one selection slot per chosen block, each reporting picks to Slot_OnPick.
-        for (int i = 0; i < ary.Length; i++)
+        for (int i = 0; i < key; i++)
         {
             BaseBlock bb = ((GameObject)ary[i].gameObject).GetComponent<BaseBlock>();
             bb.InfoInit();

@@ -9,6 +9,7 @@ using UnityEngine;
 public class ThornsBuffScript : Assets.Script.Buff.BuffBase
 {
     private int rate;
+    private bool rateApplied;
     public override void Init(int tag, List<BaseBlock> blocklist, BaseBlock target, int round = -99)
     {
         this.rate = tag;
@@ -81,6 +82,7 @@ public class ThornsBuffScript : Assets.Script.Buff.BuffBase
         // PlayerOver subtracts the same rate / 100, so rate must not change between Begin and Over
         // or the total drifts.
         GameManager.Instance.PlayerInfo.ReflectDamageRate += rate / 100.0f;
+        rateApplied = true;
     }
 
     protected override bool PlayerCheckActive()
@@ -91,6 +93,7 @@ public class ThornsBuffScript : Assets.Script.Buff.BuffBase
     protected override void PlayerOver()
     {
         GameManager.Instance.PlayerInfo.ReflectDamageRate -= rate / 100.0f;
+        rateApplied = false;
     }
 
     /// <summary>
@@ -103,8 +106,11 @@ public class ThornsBuffScript : Assets.Script.Buff.BuffBase
             var thornssame = same as ThornsBuffScript;
             if (thornssame.GetTag() > this.GetTag())
             {
-                // Changing rate here is not reapplied to ReflectDamageRate, which still holds the
-                // amount added at Begin.
+                // If Begin already added the old rate, apply the difference to ReflectDamageRate.
+                if (rateApplied)
+                {
+                    GameManager.Instance.PlayerInfo.ReflectDamageRate += (thornssame.GetTag() - this.rate) / 100.0f;
+                }
                 this.rate = thornssame.GetTag();
             }
             if (thornssame.ActiveRound > this.CurrentRound)

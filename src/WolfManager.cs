@@ -135,6 +135,10 @@ public class WolfManager : Assets.Script.Block.Base.EnemyBaseBlock
         {
             // The gaze starts the frenzy, and it lasts angryRoundLimit actions unless a frenzy
             // attack uses it up sooner.
+            if (angryRound > 0)
+            {
+                this.peace();
+            }
             angryRound = angryRoundLimit;
             this.angry();
             BlockActiveModel[] actions = new BlockActiveModel[1];

@@ -23,7 +23,7 @@ public class FlyAttackShieldManager : DefenseBaseBlock
         LinkFinishMove = true;
         // Linking ends after one enemy, and the move finishes there.
         LinkFinishMax = 1;
-        // These subscriptions are never removed in the shown code.
+        // These subscriptions are removed when this block is destroyed.
         Battle_Manager.OnLinkChange += Battle_Manager_OnLinkChange;
         Battle_Manager.OnLinkOver += Battle_Manager_OnLinkOver;
     }
@@ -176,6 +176,12 @@ public class FlyAttackShieldManager : DefenseBaseBlock
         {
             UpgradeNum = 2
         });
+    }
+
+    void OnDestroy()
+    {
+        Battle_Manager.OnLinkChange -= Battle_Manager_OnLinkChange;
+        Battle_Manager.OnLinkOver -= Battle_Manager_OnLinkOver;
     }
 
     // Start is called before the first frame update

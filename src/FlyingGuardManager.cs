@@ -89,6 +89,12 @@ public class FlyingGuardManager : DefenseBaseBlock
             LinkRange = linkrange1;
     }
 
+    void OnDestroy()
+    {
+        Battle_Manager.OnLinkChange -= Battle_Manager_OnLinkChange;
+        Battle_Manager.OnLinkOver -= Battle_Manager_OnLinkOver;
+    }
+
     // Start is called before the first frame update
     void Start()
     {

@@ -24,7 +24,7 @@ public class JumpAttackManager : AttackBaseBlock
     {
         base.OnInit();
         SwitchRange = jumpRange;
-        // The handlers are added on init and never removed in the code shown.
+        // The handlers are added on init and removed when this block is destroyed.
         Battle_Manager.OnLinkChange += Battle_Manager_OnLinkChange;
         Battle_Manager.OnLinkOver += Battle_Manager_OnLinkOver;
     }
@@ -143,6 +143,12 @@ public class JumpAttackManager : AttackBaseBlock
     protected override int GetBasicDescValue()
     {
         return getDamage();
+    }
+
+    void OnDestroy()
+    {
+        Battle_Manager.OnLinkChange -= Battle_Manager_OnLinkChange;
+        Battle_Manager.OnLinkOver -= Battle_Manager_OnLinkOver;
     }
 
     void Start()

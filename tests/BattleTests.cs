@@ -29,14 +29,14 @@ namespace Game.Tests
 
         static BaseBlock At(int x, int y) => Battle.Blocks.First(b => b != null && b.BattlePosX == x && b.BattlePosY == y);
 
-        static T Place<T>(string prefabPath, int x, int y) where T : BaseBlock
+        static T Place<T>(string prefabPath, int x, int y, int upgrade = 0) where T : BaseBlock
         {
             At(x, y).Hide(0, true, false);
             Engine.Run(0.5f);
             var prefab = Resources.Load<GameObject>(prefabPath).GetComponent<T>();
             return prefab is EnemyBaseBlock enemy
                 ? (T)(BaseBlock)Battle.GetComponent<BattleBlockManager>().SetSingleEnemy(enemy, new Vector2(x, y))
-                : (T)Battle.SetSingleBlock(prefab, new Vector2(x, y), 0);
+                : (T)Battle.SetSingleBlock(prefab, new Vector2(x, y), upgrade);
         }
 
 
@@ -80,6 +80,53 @@ namespace Game.Tests
             Place<BaseBlock>("Prefab/Block/Dwarf/Coin/5-1", 0, 1);
             Do("link 0,0 0,1");
             Assert.Equal(hp - skull.Damage, Player.CurrentHp);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void ADeadEnemyOnlyEndsItsTurn()
+        {
+            NewRun();
+            var skull = Place<EnemyBaseBlock>("Prefab/Enemy/Skull", 1, 1);
+            Place<BaseBlock>("Prefab/Block/Dwarf/Coin/5-1", 0, 1);
+            Do("link 0,0 0,1");   // the skull wakes up
+            var hp = Player.CurrentHp;
+            var turnsEnded = 0;
+            skull.OnMoveOver += _ => turnsEnded++;
+            skull.Dead = true;
+            skull.StartAction(0, Battle.Player);
+            Engine.Run(5);
+            Assert.Equal((1, hp), (turnsEnded, Player.CurrentHp));
+        }
+
+        [Fact]
+        public void AnUpgradedDragonBreathSplashesEachEnemyBehindTheTargetOnce()
+        {
+            NewRun();
+            Place<BaseBlock>("Prefab/Block/Dwarf/Attack/2-7", 1, 0, upgrade: 1);
+            Place<EnemyBaseBlock>("Prefab/Enemy/Skull", 2, 0);
+            var behind = Place<EnemyBaseBlock>("Prefab/Enemy/Skull", 3, 1);
+            var before = behind.HpCurrent + behind.ShieldCurrent;
+            Do("link 0,0 1,0 2,0");
+            Assert.Equal(before - 5, behind.HpCurrent + behind.ShieldCurrent);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void StackedThornsReflectTheHigherRateAndGiveItAllBackWhenTheyEnd()
+        {
+            NewRun();
+            var rate = Player.ReflectDamageRate;
+            Place<BaseBlock>("Prefab/Block/Dwarf/Defense/3-10", 1, 0);
+            Place<BaseBlock>("Prefab/Block/Dwarf/Defense/3-10", 2, 0, upgrade: 1);
+            Do("link 0,0 1,0 2,0");
+            Assert.Equal(rate + 0.5f, Player.ReflectDamageRate, 3);
+            for (var turn = 0; turn < 3; turn++)
+            {
+                Place<BaseBlock>("Prefab/Block/Dwarf/Coin/5-1", 2, 1);
+                Do("link 2,0 2,1");
+            }
+            Assert.Equal(rate, Player.ReflectDamageRate, 3);
             Assert.Empty(Engine.Errors);
         }
 

@@ -288,6 +288,8 @@ namespace Game.Tests
             Advertisement.SetNextAd(result, "rewardedVideo");
             var user = Result(60);
             Do("click btnReward(Clone)");
+            Advertisement.SetNextAd(result, "rewardedVideo");
+            Assert.Equal("not btnReward(Clone)", Clicked("btnReward(Clone)"));
             Assert.Equal(160 + bonus, user.Coin);
             Assert.Equal(160 + bonus, UserData.GetUser().Coin);
             Assert.Empty(Engine.Errors);

@@ -32,7 +32,6 @@ namespace Game.Tests
         static AudioSource MainBack => GameObject.FindGameObjectWithTag("MainBack").GetComponent<AudioSource>();
         static string Clicked(string name) => Do("click " + name) == "" ? name : "not " + name;
 
-        // J2
         [Fact]
         public void NewRun_FirstEverGoesToTheTutorial_SavedAndLoaded()
         {
@@ -66,7 +65,6 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // J3
         [Fact]
         public void ReadyPanel_BuysAtItsPrice_StartSavesAndLoadsTheBattle()
         {
@@ -134,7 +132,6 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // J9
         [Fact]
         public void Buildings_BuildsForCoinsAndSaves_RefusesWhenShort_UnlocksTheBlacksmith()
         {
@@ -159,7 +156,6 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // J11, J14
         [Fact]
         public void Settings_TogglesAreSaved_MusicFollows_BackToMainMenu()
         {
@@ -179,7 +175,6 @@ namespace Game.Tests
             Assert.True(UserData.GetConfig().NeedMusic);
         }
 
-        // J12 and the collection
         [Fact]
         public void Thanks_AndCollection_GoBack()
         {
@@ -196,7 +191,6 @@ namespace Game.Tests
             Assert.Equal("SelectPlayer", Engine.CurrentScene);
         }
 
-        // J13
         [Fact]
         public void Language_TranslatedTextInChineseByDefault_FontFollowsTheLanguage()
         {
@@ -213,7 +207,6 @@ namespace Game.Tests
             finally { GameManager.Instance.GameLanguage = Language.Chinese; }
         }
 
-        // J14
         [Fact]
         public void Music_MenuAfterItsDelay_BossThenWinInBattle()
         {
@@ -262,7 +255,6 @@ namespace Game.Tests
             Assert.Equal("LoseMusic", MainBack.clip.name);
         }
 
-        // J10
         [Theory]
         [InlineData(ADType.UnityAds, "btnReward(Clone)")]
         [InlineData(ADType.Yomob, "btnYomob")]

@@ -17,7 +17,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>In-battle events (J6), continuing a bonfire save (J7) and the LearnLand tutorial (J15).</summary>
+    /// <summary>In-battle events, continuing a bonfire save and the LearnLand tutorial.</summary>
     public class EventTests : GameTest
     {
         static BattleBlockManager Board => Engine.Live().Select(g => g.GetComponent<BattleBlockManager>()).FirstOrDefault(b => b != null);

@@ -296,8 +296,8 @@ public abstract class BaseBlock : MonoBehaviour
     protected BlockStatusScript blockStatus { get; set; }
     protected Canvas blockStatusCanvas { get; set; }
     /// <summary>
-    /// Needs blockStatus from LoadComponent and MainType from OnInit. The colour picked for a block
-    /// type is passed first to BlockBackgroundScript.Init, whose first parameter is BackColor.
+    /// Needs blockStatus from LoadComponent and MainType from OnInit. The block type picks the
+    /// border colour and the quality the back colour.
     /// </summary>
     protected void LoadBackground()
     {
@@ -308,8 +308,8 @@ public abstract class BaseBlock : MonoBehaviour
         background.transform.localScale = Vector3.one;
         this.BackComponent = background.GetComponent<BlockBackgroundScript>();
         bool star = false;
-        Color backcolor = Global.NatureBoder;
-        Color bordercolor = Global.NormalColor;
+        Color bordercolor = Global.NatureBoder;
+        Color backcolor = Global.NormalColor;
         if (CurrentUpgrade > 0)
         {
             // Any upgrade above zero shows the star.
@@ -317,43 +317,43 @@ public abstract class BaseBlock : MonoBehaviour
         }
         if (this.MainType == BlockType.Player)
         {
-            backcolor = Global.PlayerBlockColor;
+            bordercolor = Global.PlayerBlockColor;
         }
         else if (this.MainType == BlockType.Enemy)
         {
             // Assumes every Enemy-typed block is an EnemyBaseBlock; any other class would make the
             // cast null.
             EnemyBaseBlock enemyBlock = this as EnemyBaseBlock;
-            backcolor = Global.NormalEnemyBorder;
+            bordercolor = Global.NormalEnemyBorder;
             switch (enemyBlock.Enemyquality)
             {
                 case EnemyQuality.Elite:
-                    bordercolor = Global.EliteColor;
+                    backcolor = Global.EliteColor;
                     break;
                 case EnemyQuality.Boss:
-                    bordercolor = Global.BossColor;
+                    backcolor = Global.BossColor;
                     break;
             }
 
         }
         else if (this.MainType == BlockType.Event)
         {
-            backcolor = Global.EventBlockColor;
+            bordercolor = Global.EventBlockColor;
         }
         else
         {
-            backcolor = Global.NatureBoder;
+            bordercolor = Global.NatureBoder;
             switch (this.Quality)
             {
                 case BlockQuality.Epic:
-                    bordercolor = Global.EpicColor;
+                    backcolor = Global.EpicColor;
                     break;
                 case BlockQuality.Rare:
-                    bordercolor = Global.RareColor;
+                    backcolor = Global.RareColor;
                     break;
             }
         }
-        this.BackComponent.Init(bordercolor, backcolor, star, this);
+        this.BackComponent.Init(backcolor, bordercolor, star, this);
         GameObject coll = (GameObject)Instantiate(Global.BlockController);
         coll.transform.SetParent(this.transform);
         coll.transform.localPosition = Vector3.zero;

@@ -9,7 +9,6 @@ using UnityEngine;
 public class ThornsBuffScript : Assets.Script.Buff.BuffBase
 {
     private int rate;
-    private bool rateApplied;
     public override void Init(int tag, List<BaseBlock> blocklist, BaseBlock target, int round = -99)
     {
         this.rate = tag;
@@ -82,7 +81,6 @@ public class ThornsBuffScript : Assets.Script.Buff.BuffBase
         // PlayerOver subtracts the same rate / 100, so rate must not change between Begin and Over
         // or the total drifts.
         GameManager.Instance.PlayerInfo.ReflectDamageRate += rate / 100.0f;
-        rateApplied = true;
     }
 
     protected override bool PlayerCheckActive()
@@ -93,7 +91,6 @@ public class ThornsBuffScript : Assets.Script.Buff.BuffBase
     protected override void PlayerOver()
     {
         GameManager.Instance.PlayerInfo.ReflectDamageRate -= rate / 100.0f;
-        rateApplied = false;
     }
 
     /// <summary>
@@ -106,8 +103,9 @@ public class ThornsBuffScript : Assets.Script.Buff.BuffBase
             var thornssame = same as ThornsBuffScript;
             if (thornssame.GetTag() > this.GetTag())
             {
-                // If Begin already added the old rate, apply the difference to ReflectDamageRate.
-                if (rateApplied)
+                // A buff that is stacked onto has begun and not ended, so on the player Begin has
+                // added the old rate; the difference is applied to ReflectDamageRate.
+                if (Target.MainType == Assets.Script.Common.BlockType.Player)
                 {
                     GameManager.Instance.PlayerInfo.ReflectDamageRate += (thornssame.GetTag() - this.rate) / 100.0f;
                 }

@@ -244,6 +244,7 @@ namespace UnityEngine.StandIn
             objects.Clear(); coroutines.Clear(); doomed.Clear();
             pendingScene = null; CurrentScene = null; deferred = null;
             Errors.Clear();
+            Time.time = 0; Time.frameCount = 0;
             OnReset?.Invoke();
         }
     }

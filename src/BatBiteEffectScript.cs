@@ -44,8 +44,8 @@ public class BatBiteEffectScript : BaseEffect
                                                                                                         setOnComplete( () =>
                                                                                                                            {
                                                                                                                                AudioHelper.PlayOneShot( Audio, bloodClip, 1 );
-                                                                                                                               // RunWound is called whatever AcceptEffect is.
-                                                                                                                               RunWound();
+                                                                                                                               if ( AcceptEffect )
+                                                                                                                                   RunWound();
                                                                                                                            } );
                                                                                           } );
         // Lower jaw mirrors the upper one but has no callback; the upper jaw alone drives sound

@@ -53,7 +53,8 @@ public class BatChargeEffectScript : BaseEffect {
 
             AudioHelper.PlayOneShot(Audio, impactClip, 1f);
 
-            RunWound();
+            if (AcceptEffect)
+                RunWound();
 
         }).setDelay(PrepareTime);//來割你
 

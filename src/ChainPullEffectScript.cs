@@ -77,7 +77,8 @@ public class ChainPullEffectScript : BaseEffect {
 
         yield return new WaitForSeconds(PrepareTime);
 
-        RunWound();
+        if (AcceptEffect)
+            RunWound();
 
         GameObjectAudioHelper.PlayClipOneShot(this, HitClip);
 

@@ -42,8 +42,8 @@ public class ChargeEffectManager : BaseEffect {
       .move(Origin.gameObject, impactposition, EffectTime)
       .setEaseInExpo()
       .setOnComplete(() => {
-        // The grid position is updated even when the hit is rejected. The visual move back onto
-        // the tile only happens when AcceptEffect is true.
+        // The grid position and the move back onto the tile happen whether or not the hit is
+        // accepted; only the impact needs AcceptEffect.
         Origin.BattlePos = oldmovetargetbattlepos;
 
         Destroy(tail);
@@ -53,9 +53,9 @@ public class ChargeEffectManager : BaseEffect {
           imp.transform.position = ps;
           Destroy(imp, 1F);
           AudioHelper.PlayOneShot(Audio, impactClip, 1F);
-
-          LeanTween.move(Origin.gameObject, oldmovetargetpos, AfterTime);
         }
+
+        LeanTween.move(Origin.gameObject, oldmovetargetpos, AfterTime);
       });
 
     Vector3 blockscale = block.transform.localScale;

@@ -48,8 +48,8 @@ public class ChompersBiteEffectScript : BaseEffect
                                                                                                        setOnComplete( () =>
                                                                                                                           {
                                                                                                                               AudioHelper.PlayOneShot( Audio, bloodClip, 1 );
-                                                                                                                              // RunWound is called whatever AcceptEffect is.
-                                                                                                                              RunWound();
+                                                                                                                              if ( AcceptEffect )
+                                                                                                                                  RunWound();
                                                                                                                           } );
                                                                                          } );
         // Lower jaw mirrors the upper one with no callback of its own.

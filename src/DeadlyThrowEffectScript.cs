@@ -35,14 +35,14 @@ public class DeadlyThrowEffectScript : BaseEffect {
    }
 
   public override void Run(bool AcceptEffect, WoundResultType resultType) {
-    StartCoroutine(cast());
+    StartCoroutine(cast(AcceptEffect));
   }
 
   /// <summary>
   /// Timeline: 0.6s fade-in, 0.3s dip, 0.5s throw up, 0.5s pause, then the fall. The spear is
   /// destroyed on impact, so this coroutine must not touch it afterwards.
   /// </summary>
-  IEnumerator cast() {
+  IEnumerator cast(bool AcceptEffect) {
     AnimationHelper.Show(spear, 0.1F, 0F, 1F);
     yield return new WaitForSeconds(0.6F);
 
@@ -66,7 +66,8 @@ public class DeadlyThrowEffectScript : BaseEffect {
       0.5F
     ).setOnComplete(() => {
       Destroy(spear.gameObject);
-      RunWound();
+      if (AcceptEffect)
+        RunWound();
     });
 
     // The speed particles start 0.4s into the 0.5s fall, so they play just before impact.

@@ -53,7 +53,8 @@ public class DoubleThrowEffectManager : Assets.Script.Effect.MainEffect.BaseEffe
         {
             // Black with zero alpha hides the sword at impact, before the wound and hit sound.
             sword1.color = new Color(0, 0, 0, 0);
-            RunWound();
+            if (AcceptEffect)
+                RunWound();
             GameObjectAudioHelper.PlayClipOneShot(this, hitClip);
         });
     }

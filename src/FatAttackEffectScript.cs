@@ -20,16 +20,17 @@ public class FatAttackEffectScript : Assets.Script.Effect.MainEffect.BaseEffect
 
     public override void Run(bool AcceptEffect, WoundResultType resultType)
     {
-        StartCoroutine(cast());
+        StartCoroutine(cast(AcceptEffect));
     }
 
-    private System.Collections.IEnumerator cast()
+    private System.Collections.IEnumerator cast(bool AcceptEffect)
     {
         meleeCast();
         yield return new WaitForSeconds(PrepareTime);
         ps.Play();
         yield return new WaitForSeconds(EffectTime);
-        RunWound();
+        if (AcceptEffect)
+            RunWound();
         AudioHelper.PlayOneShot(Audio, hitClip, 1f);
     }
 }

@@ -99,7 +99,11 @@ public class FireNovaEffectManager : BaseEffect
         Nova.transform.position = Target.transform.position;
         Nova.SetActive(true);
         //fire end
-        aoe();
+        if (AcceptEffect)
+        {
+            RunWound();
+            aoe();
+        }
         Destroy(Charge, 2f);
     }
 

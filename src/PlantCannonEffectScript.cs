@@ -65,7 +65,8 @@ public class PlantCannonEffectScript : BaseEffect {
           firePS.SetActive(true);
         })
         .setOnComplete(() => {
-          RunWound();
+          if (AcceptEffect)
+            RunWound();
           AudioHelper.PlayOneShot(Audio, hitClip, 1F);
           Destroy(bullet);
         })

@@ -4,7 +4,7 @@ using Assets.Script.Common;
 using System.Collections.Generic;
 
 /// <summary>
-/// Soul strike on the target; the sound plays at once and the wound comes after PrepareTime.
+/// Soul strike on the target; the sound plays at once and, on a hit, the wound comes after PrepareTime.
 /// </summary>
 public class SoulAttackEffectManager : Assets.Script.Effect.MainEffect.BaseEffect
 {
@@ -26,11 +26,10 @@ public class SoulAttackEffectManager : Assets.Script.Effect.MainEffect.BaseEffec
     {
         meleeCast();
         main.SetActive(true);
-        // The wound coroutine starts without checking AcceptEffect; only the sound choice depends
-        // on it.
-        StartCoroutine(showwound());
+        // Only an accepted attack shows the wound; a miss plays the swing sound.
         if (AcceptEffect)
         {
+            StartCoroutine(showwound());
             AudioHelper.PlayOneShot(Audio, hitclip, 1f);
         }
         else

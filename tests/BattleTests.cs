@@ -1,6 +1,7 @@
 using System.Linq;
 using Assets.Script.Block.Base;
 using Assets.Script.Common;
+using Assets.Script.Effect.WoundEffect;
 using Assets.Script.Main;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -39,6 +40,15 @@ namespace Game.Tests
                 : (T)Battle.SetSingleBlock(prefab, new Vector2(x, y), upgrade);
         }
 
+        /// <summary>How many frames showed a wound effect while <paramref name="play"/> ran.</summary>
+        static int WoundFramesDuring(System.Action play)
+        {
+            var wounds = 0;
+            System.Action count = () => wounds += Engine.Live().Count(g => g.GetComponent<BaseWoundEffect>() != null);
+            Engine.PerFrame.Add(count);
+            try { play(); } finally { Engine.PerFrame.Remove(count); }
+            return wounds;
+        }
 
         [Theory]
         [InlineData("Prefab/Block/Dwarf/Coin/5-1", 0, 0, 1)]
@@ -127,6 +137,73 @@ namespace Game.Tests
                 Do("link 2,0 2,1");
             }
             Assert.Equal(rate, Player.ReflectDamageRate, 3);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void ADodgedChargeStillBringsTheChargerOntoItsNewTile()
+        {
+            NewRun();
+            Player.DodgeRate = 1;
+            var daemon = Place<EnemyBaseBlock>("Prefab/Enemy/DaemonSkull", 3, 0);
+            var tiles = Battle.Blocks.ToDictionary(b => b.BattlePos, b => b.transform.position);
+            for (var turn = 0; turn < 2; turn++)
+            {
+                Place<BaseBlock>("Prefab/Block/Dwarf/Coin/5-1", 0, 1);
+                Do("link 0,0 0,1");
+            }
+            Assert.NotEqual(new Vector2(3, 0), daemon.BattlePos);
+            Assert.Equal(tiles[daemon.BattlePos], daemon.transform.position);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Theory]
+        [InlineData("DaemonSkull", 1, 1)]
+        [InlineData("Bat", 1, 1)]
+        [InlineData("Chompers", 1, 1)]
+        [InlineData("PirateSkull", 2, 2)]
+        [InlineData("Executioner", 1, 4)]
+        [InlineData("RafflesiaSeed", 1, 1)]
+        public void ADodgedAttackShowsNoWound(string enemy, int x, int y)
+        {
+            NewRun();
+            Player.DodgeRate = 1;
+            Place<EnemyBaseBlock>("Prefab/Enemy/" + enemy, x, y);
+            Assert.Equal(0, WoundFramesDuring(() =>
+            {
+                for (var turn = 0; turn < 2; turn++)
+                {
+                    Place<BaseBlock>("Prefab/Block/Dwarf/Defense/3-10", 0, 1);
+                    Do("link 0,0 0,1");
+                }
+            }));
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void AHitTheEnemyDodgesShowsNoWound()
+        {
+            NewRun();
+            Player.DodgeRate = 1;
+            Place<BaseBlock>("Prefab/Block/Dwarf/Attack/2-10", 1, 0);
+            var skull = Place<EnemyBaseBlock>("Prefab/Enemy/Skull", 2, 0);
+            skull.DodgeRate = 1;
+            Assert.Equal(0, WoundFramesDuring(() => Do("link 0,0 1,0 2,0")));
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void ADodgedFireNovaBurnsNoTileAroundThePlayer()
+        {
+            NewRun();
+            Player.DodgeRate = 1;
+            Place<EnemyBaseBlock>("Prefab/Enemy/FireDragon", 2, 2);
+            for (var turn = 0; turn < 4; turn++)
+            {
+                Place<BaseBlock>("Prefab/Block/Dwarf/Coin/5-1", 0, 1);
+                Do("link 0,0 0,1");
+            }
+            Assert.DoesNotContain(Battle.Blocks, b => b.BuffList.Any(buff => buff is BurnBuffScript));
             Assert.Empty(Engine.Errors);
         }
 
